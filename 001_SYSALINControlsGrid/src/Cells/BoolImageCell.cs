@@ -1,5 +1,5 @@
 using System.Drawing.Design;
-using SYSALIN.Controls.Grid.Editors;
+using SYSALIN.Controls.Grid.Editor;
 using System.Drawing;
 using System.Windows.Forms;
 using SYSALIN.Controls.Grid.Render;

@@ -229,21 +229,4 @@ namespace SYSALIN.Controls.Grid.Columns
         }
         #endregion
     }
-
-    #region ColumnInfo
-    /// <summary>
-    /// Contains the column of interest and flags indicating visibility.
-    /// </summary>
-    public class ColumnInfo
-    {
-        /// <summary>
-        /// Column object.
-        /// </summary>
-        public TreeListColumn Column { get; set; }
-        /// <summary>
-        /// Flag indicating visibility of column.
-        /// </summary>
-        public bool Visible { get; set; }
-    #endregion
-    }
 }

@@ -1,6 +1,6 @@
 using System.Drawing; 
 
-namespace SYSALIN.Controls.Grid.Common
+namespace SYSALIN.Controls.Common
 {
     /// <summary>
     /// Pair of colours for one tile, kept as Color1 and Color2.

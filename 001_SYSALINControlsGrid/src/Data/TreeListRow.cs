@@ -10,7 +10,7 @@ using SYSALIN.Controls.Grid.Render;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing.Design;
-using SYSALIN.Controls.Grid.Editors;
+using SYSALIN.Controls.Grid.Editor;
 
 namespace SYSALIN.Controls.Grid.Data
 {

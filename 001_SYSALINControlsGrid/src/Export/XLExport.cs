@@ -76,9 +76,9 @@ namespace SYSALIN.Controls.Grid.Export
             ISheet sheet = currentWorkBook.CreateSheet(sheetName);
 
             boldFont = currentWorkBook.CreateFont();
-            boldFont.Boldweight = (short)FontBoldWeight.BOLD;
+            boldFont.IsBold = true;
             normalFont = currentWorkBook.CreateFont();
-            normalFont.Boldweight = (short)FontBoldWeight.NORMAL;
+            normalFont.IsBold = false;
 
             boldStyle = currentWorkBook.CreateCellStyle();
             boldStyle.SetFont(boldFont);

@@ -1,0 +1,10 @@
+using SYSALIN.Controls.Grid.Data;
+
+namespace SYSALIN.Controls.Grid.Cells
+{
+    // SKELETON: to be written (issue 6).
+    public class CheckBoxCell : TreeListCell
+    {
+        public bool TriState { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SYSALIN.Controls.Grid.Columns
+{
+    /// <summary>
+    /// A control in which the user picks the visible columns.
+    /// </summary>
+    public interface IColumnChooser
+    {
+    }
+}

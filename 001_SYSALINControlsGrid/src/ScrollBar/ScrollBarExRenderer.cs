@@ -1,0 +1,7 @@
+namespace SYSALIN.Controls.Grid.ScrollBar
+{
+    // SKELETON: to be written (issue 4).
+    public class ScrollBarExRenderer
+    {
+    }
+}
