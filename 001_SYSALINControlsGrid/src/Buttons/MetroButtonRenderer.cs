@@ -6,6 +6,6 @@ namespace SYSALIN.Controls.Grid.Buttons
     // SKELETON: to be written (issue 7).
     public class MetroButtonRenderer : ButtonRendererBase
     {
-        public void ApplyColorScheme(MetroScheme scheme) { throw new NotImplementedException(); }
+        public void ApplyColorScheme(MetroScheme scheme) { }
     }
 }

@@ -5,6 +5,6 @@ namespace SYSALIN.Controls.Grid.Render
     // SKELETON: to be written (issue 4).
     public class MetroTreeListRenderer : Office2007TreeListRenderer
     {
-        public void ApplyColorScheme(MetroScheme scheme) { throw new NotImplementedException(); }
+        public void ApplyColorScheme(MetroScheme scheme) { }
     }
 }

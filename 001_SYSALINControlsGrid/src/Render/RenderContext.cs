@@ -34,6 +34,6 @@ namespace SYSALIN.Controls.Grid.Render
         public int ScrollbarOffsetX { get; set; }
         public int ScrollbarOffsetY { get; set; }
         public bool Dirty { get; set; }
-        public int GetWidthWithoutScrollbar() { throw new NotImplementedException(); }
+        public int GetWidthWithoutScrollbar() { return Data.Width - ScrollbarOffsetX; }
     }
 }

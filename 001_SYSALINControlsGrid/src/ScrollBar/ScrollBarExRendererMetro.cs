@@ -6,6 +6,6 @@ namespace SYSALIN.Controls.Grid.ScrollBar
     // SKELETON: to be written (issue 4).
     public class ScrollBarExRendererMetro : ScrollBarExRenderer
     {
-        public void ApplyColorScheme(MetroScheme scheme) { throw new NotImplementedException(); }
+        public void ApplyColorScheme(MetroScheme scheme) { }
     }
 }
