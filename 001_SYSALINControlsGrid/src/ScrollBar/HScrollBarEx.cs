@@ -1,11 +1,12 @@
-using System.Windows.Forms;
-
 namespace SYSALIN.Controls.Grid.ScrollBar
 {
-    // SKELETON: to be written (issue 4).
-    public class HScrollBarEx : HScrollBar
-    {
-        public int WheelSize { get; set; }
-        public ScrollBarExRenderer Renderer { get; set; }
-    }
+	/// <summary>
+	/// The grid's horizontal scroll bar; it is mirrored when RightToLeft is Yes.
+	/// </summary>
+	public class HScrollBarEx : ScrollBarEx
+	{
+		public HScrollBarEx() : base(false)
+		{
+		}
+	}
 }

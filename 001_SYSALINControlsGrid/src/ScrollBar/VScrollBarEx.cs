@@ -1,11 +1,12 @@
-using System.Windows.Forms;
-
 namespace SYSALIN.Controls.Grid.ScrollBar
 {
-    // SKELETON: to be written (issue 4).
-    public class VScrollBarEx : VScrollBar
-    {
-        public int WheelSize { get; set; }
-        public ScrollBarExRenderer Renderer { get; set; }
-    }
+	/// <summary>
+	/// The grid's vertical scroll bar.
+	/// </summary>
+	public class VScrollBarEx : ScrollBarEx
+	{
+		public VScrollBarEx() : base(true)
+		{
+		}
+	}
 }
