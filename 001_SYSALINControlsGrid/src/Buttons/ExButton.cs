@@ -961,7 +961,7 @@ namespace SYSALIN.Controls.Grid.Buttons
 		public void PerformClick()
 		{
 			// Goes through OnClick, so the Enabled check applies.
-			OnClick( new EventArgs() );
+			OnClick( EventArgs.Empty );
 		}
 
 
