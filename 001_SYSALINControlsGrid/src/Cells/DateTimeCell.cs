@@ -1,10 +1,33 @@
+using System;
 using SYSALIN.Controls.Grid.Data;
 
 namespace SYSALIN.Controls.Grid.Cells
 {
-    // SKELETON: to be written (issue 6).
+    /// <summary>
+    /// A cell that shows a DateTime value with its own format string, the short date ("d") unless
+    /// the column gives one.
+    /// </summary>
     public class DateTimeCell : TreeListCell
     {
-        public string FormatString { get; set; }
+        private string formatString = "d";
+
+        public string FormatString
+        {
+            get { return formatString; }
+            set { formatString = value; }
+        }
+
+        /// <summary>
+        /// Values that are not a DateTime, e.g. an empty cell, keep the plain text.
+        /// </summary>
+        public override string Text
+        {
+            get
+            {
+                if (Value is DateTime)
+                    return ((DateTime)Value).ToString(formatString);
+                return base.Text;
+            }
+        }
     }
 }
