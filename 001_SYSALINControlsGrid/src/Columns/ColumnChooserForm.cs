@@ -14,15 +14,13 @@ namespace SYSALIN.Controls.Grid.Columns
 
         public ColumnChooserForm()
         {
-            Button buttonOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Top | AnchorStyles.Right, Size = new Size(80, 25) };
-            Button buttonCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Top | AnchorStyles.Right, Size = new Size(80, 25) };
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            buttons.Controls.Add(buttonOk);
+            Button buttonOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 25) };
+            Button buttonCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(80, 25) };
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
             buttons.Controls.Add(buttonCancel);
+            buttons.Controls.Add(buttonOk);
 
             ClientSize = new Size(410, 320);
-            buttonCancel.Location = new Point(ClientSize.Width - 90, 8);
-            buttonOk.Location = new Point(ClientSize.Width - 176, 8);
             buttonOk.Click += ButtonOk_Click;
             Controls.Add(buttons);
             AcceptButton = buttonOk;
