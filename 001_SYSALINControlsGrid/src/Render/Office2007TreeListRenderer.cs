@@ -1,46 +1,28 @@
-using System;
-using System.Collections.Generic;
 using System.Drawing;
-using SYSALIN.Controls.Grid.Data;
-using SYSALIN.Controls.Grid.ScrollBar;
-using SYSALIN.Controls.Grid.Summary;
 
 namespace SYSALIN.Controls.Grid.Render
 {
-    // SKELETON: to be written (issue 4).
-    public class Office2007TreeListRenderer : ITreeListRenderer
+    /// <summary>
+    /// Blue-grey gradient headers, orange hot and selected states, plus/minus boxes. The grid's
+    /// default renderer.
+    /// </summary>
+    public class Office2007TreeListRenderer : TreeListRendererBase
     {
-        public Color BackColorGroupBox { get; set; }
-        public Color ColorMoveIndicator { get; set; }
-        public Color ColorResizeIndicator { get; set; }
-        public bool UseSelectionBackColor { get; set; }
-        public virtual void Initialize(TreeListView treeListView) { }
-        public virtual ScrollBarExRenderer GetScrollBarRenderer() { return new ScrollBarExRenderer(); }
-        public virtual void PaintBorder(Graphics g, Rectangle bounds) { }
-        public virtual void PaintBusyWaitIndicator(Graphics g) { }
-        public virtual void PaintScrollBarGap(Graphics g, Rectangle bounds) { }
-        public virtual void PaintColumnHeaderBackGround(Graphics g, Rectangle bounds) { }
-        public virtual void PaintColumnHeader(Graphics g, TreeListColumn column, Rectangle bounds, bool pressed) { }
-        public virtual void PaintColumnMoveInidcator(Graphics g, bool before, TreeListColumn column) { }
-        public virtual void PaintColumnSortIndicator(Graphics g, TreeListColumn column, Rectangle bounds) { }
-        public virtual void PaintColumnFilterIndicator(Graphics g, TreeListColumn column, Rectangle bounds) { }
-        public virtual void PaintColumnResizeIndicator(Graphics g, int x, int top, int bottom) { }
-        public virtual void PaintMovingColumn(Graphics g, TreeListColumn column, Rectangle bounds) { }
-        public virtual void PaintRowResizeIndicator(Graphics g, int y, int left, int right) { }
-        public virtual void PaintRowColumnHeaderBackGround(Graphics g, Rectangle bounds) { }
-        public virtual void PaintRowColumnHeader(Graphics g, Rectangle bounds) { }
-        public virtual void PaintRowHeadersBackground(Graphics g, TreeListRow row, Rectangle bounds) { }
-        public virtual void PaintRowHeader(Graphics g, TreeListRow row, Rectangle bounds) { }
-        public virtual void PaintRowDetailsExpansionIndicator(Graphics g, TreeListRow row, bool hovered) { }
-        public virtual void PaintExpansionIndicator(Graphics g, Rectangle expansionBounds, Rectangle columnBounds, bool isExpanded, bool hasChildren) { }
-        public virtual void PaintFilterRowLine(Graphics g, Rectangle bounds) { }
-        public virtual void PaintFocusRectangle(Graphics g, Rectangle bounds) { }
-        public virtual void PaintSelectedElement(Graphics g, TreeListElement element, Rectangle bounds, Color selectionBackColor) { }
-        public virtual void PaintHoveredRow(Graphics g, TreeListRow row, Rectangle bounds, Color hoverBackColor) { }
-        public virtual void PaintGroupBox(Graphics g, Rectangle bounds, Font font, string text, bool hasGroupingColumns) { }
-        public virtual void PaintGroup(Graphics g, TreeListGroup group, Rectangle bounds) { }
-        public virtual void PaintGroupExpansionIndicator(Graphics g, TreeListGroup group, Rectangle bounds, bool isExpanded) { }
-        public virtual void PaintSummaryRow(Graphics g, Rectangle bounds) { }
-        public virtual void PaintSummaryRowColumn(Graphics g, TreeListColumn column, List<SummarizerBase> summarizers, Rectangle bounds) { }
+        public Office2007TreeListRenderer()
+            : base(new Palette
+            {
+                HeaderFrom = Color.FromArgb(249, 252, 253), HeaderTo = Color.FromArgb(211, 219, 233),
+                HotFrom = Color.FromArgb(255, 248, 222), HotTo = Color.FromArgb(255, 226, 150),
+                PressedFrom = Color.FromArgb(255, 214, 130), PressedTo = Color.FromArgb(252, 186, 80),
+                HeaderSelectedFrom = Color.FromArgb(249, 223, 165), HeaderSelectedTo = Color.FromArgb(241, 193, 95),
+                HeaderLine = Color.FromArgb(158, 182, 206), HeaderText = Color.FromArgb(21, 66, 139),
+                SelectionFrom = Color.FromArgb(255, 241, 196), SelectionTo = Color.FromArgb(255, 216, 120),
+                SelectionBorder = Color.FromArgb(219, 181, 90),
+                Glyph = Color.FromArgb(40, 60, 90), GlyphBackFrom = Color.White, GlyphBackTo = Color.FromArgb(214, 225, 240),
+                GlyphBorder = Color.FromArgb(120, 145, 180), Accent = Color.FromArgb(101, 147, 207),
+                Border = Color.FromArgb(101, 147, 207), GroupText = Color.FromArgb(21, 66, 139), Focus = Color.FromArgb(60, 60, 60)
+            }, Color.FromArgb(221, 231, 245))
+        {
+        }
     }
 }
