@@ -53,7 +53,7 @@ namespace SYSALIN.Controls.Grid.Render
 
         protected override Palette Colors
         {
-            get { return TreeListView != null && TreeListView.RenderType == EnRenderType.Office2010Light ? light : normal; }
+            get { return TreeListView.RenderType == EnRenderType.Office2010Light ? light : normal; }
         }
 
         protected override Image GetSortImage(SortOrder direction)

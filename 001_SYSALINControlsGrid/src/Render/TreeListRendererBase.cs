@@ -34,7 +34,7 @@ namespace SYSALIN.Controls.Grid.Render
 
         private TreeListView treeListView;
         private bool rightToLeft;
-        private Palette palette;
+        private readonly Palette palette;
 
         protected TreeListRendererBase(Palette palette, Color backColorGroupBox)
         {
@@ -70,7 +70,7 @@ namespace SYSALIN.Controls.Grid.Render
         public virtual void Initialize(TreeListView treeListView)
         {
             this.treeListView = treeListView;
-            rightToLeft = treeListView != null && treeListView.RightToLeft == RightToLeft.Yes;
+            rightToLeft = treeListView.RightToLeft == RightToLeft.Yes;
         }
 
         public virtual ScrollBarExRenderer GetScrollBarRenderer()
