@@ -281,7 +281,10 @@ namespace SYSALIN.Controls.Grid
 					{
 						dataBindingMgr.ApplyDataBinding(value, DataMember);
 						if (value == null)
+						{
+							RemoveDataBoundColumns();
 							dataBindingMgr = null;
+						}
 					}
 					OnDataSourceChanged(EventArgs.Empty);
 				}
@@ -927,9 +930,10 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			public virtual void OnAfterCellValueChange(CellCancelEventArgs e)
 			{
 				// With a bound source, the new value is written to the bound item through its
-				// property descriptor and the edit is committed. Any exception cancels the current
-				// edit instead. AfterCellValueChange is raised either way.
-				if (DataSource != null)
+				// property descriptor and the edit is committed, unless the change was cancelled.
+				// Any exception cancels the current edit instead. AfterCellValueChange is raised
+				// either way.
+				if (DataSource != null && !e.Cancel)
 				{
 					object boundItem = dataBindingMgr.CurrencyManager.List[e.Cell.ParentRow.BoundIndex.Value];
 					PropertyDescriptor property = dataBindingMgr.CurrencyManager.GetItemProperties().Find(e.Cell.ParentColumn.DataPropertyName, false);

@@ -74,22 +74,24 @@ namespace SYSALIN.Controls.Grid.Data
         
         private void currencyManager_ListChanged(object sender, ListChangedEventArgs e)
         {
-            // Only the last list item is appended, which assumes additions arrive at the end. The
-            // sort is not reapplied for a single addition.
-            if (e.ListChangedType == ListChangedType.ItemAdded)
+            // An item added at the end appends only that row. The sort is not reapplied for a
+            // single addition.
+            if (e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex == this.Count - 1)
             {
                 // if we're adding rows, we need to add only one row
                 AddDataBoundRow();
+                treeList.OnDataBindingComplete(e.ListChangedType);
                 return;
             }
-            // Any other change rebuilds every row and then reapplies the sort when a sort column
-            // is set.
+            // Any other change, including an insertion before the end, rebuilds every row so the
+            // bound indices stay in list order, and then reapplies the sort when a sort column is
+            // set.
             CreateDataBoundRows();
-            if (treeList.SortColumn == null)
+            if (treeList.SortColumn != null)
             {
-                return;
+                treeList.Rows.ApplySort();
             }
-            treeList.Rows.ApplySort();
+            treeList.OnDataBindingComplete(e.ListChangedType);
         }
 
         private void currencyManager_PositionChanged(object sender, EventArgs e)
