@@ -232,11 +232,13 @@ namespace SYSALIN.Controls.Grid
 			customizeGridMenu = new ContextMenuStrip();
 			customizeGridMenu.Opened += customizeGridMenu_Opened;
 			// customizeGridMenu_Opened addresses these items by position: 0 is show/hide group
-			// box, 1 is choose columns. This order must be kept.
+			// box, 1 is choose columns, 2 is auto resize. This order must be kept.
 			ToolStripItem tmi = customizeGridMenu.Items.Add(ShowGroupBoxMenuItemText);
 			tmi.Click += cmiShowGridGroupBox_Click;
 			tmi = customizeGridMenu.Items.Add(ChooseGridColumnsMenuItemText);
 			tmi.Click += cmiChooseContainerColumns_Click;
+			tmi = customizeGridMenu.Items.Add(AutoResizeColumnsMenuItemText);
+			tmi.Click += cmiAutoResizeAllColumns_Click;
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 			SetStyle(ControlStyles.EnableNotifyMessage, true);
 			HotTracking = false;
@@ -1049,6 +1051,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				// appear here.
 				menu.Items[0].Text = ShowGroupBox ? HideGroupBoxMenuItemText : ShowGroupBoxMenuItemText;
 				menu.Items[1].Text = ChooseGridColumnsMenuItemText;
+				menu.Items[2].Text = AutoResizeColumnsMenuItemText;
 			}
 		}
 
@@ -2856,6 +2859,8 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				// Grouped columns are re-applied in saved GroupLevel order, not in column order.
 				GroupByColumns(groupedColumns.OrderBy(gc=>gc.GroupLevel).ToList());
 			}
+			// The rows were sorted when SortColumn was set, before its direction was restored.
+			DoSort();
 		}
 		#endregion
 
