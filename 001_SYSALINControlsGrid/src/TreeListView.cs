@@ -927,9 +927,10 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			public virtual void OnAfterCellValueChange(CellCancelEventArgs e)
 			{
 				// With a bound source, the new value is written to the bound item through its
-				// property descriptor and the edit is committed. Any exception cancels the current
-				// edit instead. AfterCellValueChange is raised either way.
-				if (DataSource != null)
+				// property descriptor and the edit is committed; the filter row has no bound item.
+				// Any exception cancels the current edit instead. AfterCellValueChange is raised
+				// either way.
+				if (DataSource != null && !(e.Cell.ParentRow is TreeListFilterRow))
 				{
 					object boundItem = dataBindingMgr.CurrencyManager.List[e.Cell.ParentRow.BoundIndex.Value];
 					PropertyDescriptor property = dataBindingMgr.CurrencyManager.GetItemProperties().Find(e.Cell.ParentColumn.DataPropertyName, false);

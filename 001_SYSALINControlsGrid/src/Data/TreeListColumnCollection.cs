@@ -172,6 +172,9 @@ namespace SYSALIN.Controls.Grid.Data
         {
             base.OnClearComplete();
 
+            // Clearing columns also clears the filter row's cells, which are made one per column.
+            treeListView.FilterRow.Cells.Clear();
+
             if (columns.Length <= 0)
             {
                 return;

@@ -175,8 +175,6 @@ namespace SYSALIN.Controls.Grid.Data
             if (treeListView == null)
                 return;
 
-            // Clearing rows also clears the filter row's cells.
-            treeListView.FilterRow.Cells.Clear();
             treeListView.Invalidate();
         }
 
