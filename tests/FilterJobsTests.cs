@@ -9,15 +9,14 @@ using System.Windows.Forms;
 using SYSALIN.Controls.Grid;
 using SYSALIN.Controls.Grid.Columns;
 using SYSALIN.Controls.Grid.Data;
-using SYSALIN.Controls.Grid.Events;
 using SYSALIN.Controls.Grid.Filter;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// Global, column, check-box, bound-object and filter-row filtering, and the search box that
-    /// drives them, on a shown grid of four projects (two tasks each) with Task, Done and Note columns.
+    /// Global, column, check-box, bound-object and filter-row filtering and the search box, on a
+    /// shown grid of four projects (two tasks each) or of a bound list of persons.
     /// </summary>
     public class FilterJobsTests : IDisposable
     {
@@ -36,8 +35,8 @@ namespace Tests
 
         private readonly Form form = new Form { ClientSize = new Size(700, 300) };
         private readonly Grid grid = new Grid { Dock = DockStyle.Fill };
-        private readonly TreeListColumn task = new TreeListColumn { Name = "Task", Width = 200, AllowEdit = true };
         private readonly TreeListCheckBoxColumn done = new TreeListCheckBoxColumn { Name = "Done", Width = 80 };
+        private readonly TreeListColumn note = new TreeListColumn { Name = "Note", Width = 200 };
 
         public FilterJobsTests()
         {
@@ -48,10 +47,10 @@ namespace Tests
 
         private void ShowTree()
         {
-            grid.Columns.Add(task);
+            grid.Columns.Add(new TreeListColumn { Name = "Task", Width = 200 });
             grid.Columns.Add(done);
-            grid.Columns.Add(new TreeListColumn { Name = "Note", Width = 200 });
-            task.Filter = new ColumnFilter(grid);
+            grid.Columns.Add(note);
+            note.Filter = new ColumnFilter(grid);
             done.Filter = new CheckBoxColumnFilter(grid);
             string[] notes = { "red apple", "green pear", "red cherry", "blue plum" };
             for (int p = 1; p <= 4; p++)
@@ -89,12 +88,7 @@ namespace Tests
             return list;
         }
 
-        private void Show()
-        {
-            form.Show();
-            grid.Refresh();
-            Application.DoEvents();
-        }
+        private void Show() { form.Show(); grid.Refresh(); Application.DoEvents(); }
 
         private string Shown
         {
@@ -136,8 +130,7 @@ namespace Tests
         private static Bitmap Solid(Color color)
         {
             Bitmap bitmap = new Bitmap(16, 16);
-            using (Graphics g = Graphics.FromImage(bitmap))
-                g.Clear(color);
+            Graphics.FromImage(bitmap).Clear(color);
             return bitmap;
         }
 
@@ -193,37 +186,39 @@ namespace Tests
             ShowTree();
             TreeListColumn initialized = null;
             grid.ColumnFilterInitialized += (s, e) => initialized = e.Column;
-            grid.GlobalFilter.Value = "red";
+            // "l" is in the notes "red apple" and "blue plum" only.
+            grid.GlobalFilter.Value = "l";
             grid.GlobalFilter.IsApplied = true;
             grid.ApplyGlobalFilter();
-            Point button = new Point(task.Bounds.Right - 11, task.Bounds.Top + 11);
-            Rectangle indicator = new Rectangle(task.Bounds.Right - 19, task.Bounds.Top + 3, 16, 16);
+            Point button = new Point(note.Bounds.Right - 11, note.Bounds.Top + 11);
+            Rectangle indicator = new Rectangle(note.Bounds.Right - 19, note.Bounds.Top + 3, 16, 16);
             Bitmap before = Paint(grid);
 
             grid.Press(button);
             TextFilterControl popup = Assert.IsType<TextFilterControl>(grid.GetCurrentColumnFilter());
-            Assert.Same(task, initialized);
+            Assert.Same(note, initialized);
             Assert.True(grid.InFilterMode);
             FilterTextBox box = popup.GetFilterTextBox();
-            box.GetTextBox().Text = "ject 3";
+            box.GetTextBox().Text = "red";
             Send(box.GetTextBox(), 0x101, (int)Keys.Return, Point.Empty);
 
+            // Both filters must match: the global one is applied first, the column filter can only hide more.
             Assert.False(grid.InFilterMode);
-            Assert.True(task.Filter.IsApplied);
-            Assert.Equal("Project 3", Shown);
+            Assert.True(note.Filter.IsApplied);
+            Assert.Equal("Project 1", Shown);
             Bitmap after = Paint(grid);
             Assert.Contains(Enumerable.Range(0, 256), i => before.GetPixel(indicator.X + i % 16, indicator.Y + i / 16) != after.GetPixel(indicator.X + i % 16, indicator.Y + i / 16));
 
             grid.Press(button);
             box = ((TextFilterControl)grid.GetCurrentColumnFilter()).GetFilterTextBox();
-            Assert.Equal("ject 3", box.Text);
+            Assert.Equal("red", box.Text);
             Assert.Equal(SearchState.Searching, box.State);
             Point clear = new Point(box.Width - 8, 8);
             Send(box, 0x202, 0, clear);
 
-            Assert.False(task.Filter.IsApplied);
-            Assert.Null(task.Filter.Value);
-            Assert.Equal("Project 1,Project 3", Shown);
+            Assert.False(note.Filter.IsApplied);
+            Assert.Null(note.Filter.Value);
+            Assert.Equal("Project 1,Project 4", Shown);
         }
 
         [Fact]
