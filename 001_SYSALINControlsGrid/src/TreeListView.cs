@@ -158,7 +158,7 @@ namespace SYSALIN.Controls.Grid
 				private ContextMenuStrip customizeGridMenu;
 				private ContextMenuStrip rowContextMenu;
 				private bool customizeMenuEnabled;
-				private bool autoSortWhenRowsAdded;
+				private bool autoSortWhenRowsAdded = true;
 				private int firstRowIndex = -1;
 				private TreeListRow lastRow;
 				private Rectangle normalClientRectangle = Rectangle.Empty;
@@ -1819,6 +1819,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				HoveredCell = null;
 				HoveredColumn = null;
 				HoveredRowHeader = null;
+				HoveredRowDetailsExpansionIndicator = null;
 				Cursor = Cursors.Default;
 			}
 
@@ -3174,6 +3175,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 					row.ParentGroup = null;
 				}
 			}
+			DoSort();
 			base.Refresh();
 		}
 

@@ -149,7 +149,7 @@ namespace SYSALIN.Controls.Grid.Data
         {
             base.OnInsertComplete(index, value);
             // Set tableview and sortcolumn if applicable
-            if (treeListView != null && !treeListView.AutoSortWhenRowsAdded)
+            if (treeListView != null && treeListView.AutoSortWhenRowsAdded)
             {
                 // Assigning SortColumn to itself appears intended to trigger the setter's re-sort
                 // after each insert.
