@@ -2873,8 +2873,9 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		internal int GetHeightOrLimit(int limit)
 		{
 			// Adds up headers, group box, summary row and visible top-level rows, stopping at
-			// limit once reached. Child rows are not counted.
-			int height = GetRenderContext().ColumnHeaders.Height + GetRenderContext().GroupBox.Height + GetRenderContext().SummaryRow.Height;
+			// limit once reached. Child rows are not counted. The header height is the set one,
+			// not the laid-out one, which is empty before the first paint and capped at a small height.
+			int height = (ShowColumnHeaders ? ColumnHeadersHeight : 0) + GetRenderContext().GroupBox.Height + GetRenderContext().SummaryRow.Height;
 			foreach (TreeListRow row in Rows)
 			{
 				if (row.Visible) height += row.Height;

@@ -44,6 +44,7 @@ namespace SYSALIN.Controls.Grid.DropDown
                 if (mouseSelectionType == value)
                     return;
                 mouseSelectionType = value;
+                ApplyDropDownRenderer();
             }
         }
 
@@ -387,6 +388,7 @@ namespace SYSALIN.Controls.Grid.DropDown
             // that from reopening the drop-down.
             showOnTextChangedInternal = false;
             HideDropDown();
+            this.Text = selection.Text;
             this.Tag = selection.Tag;
             if (ItemSelected != null)
                 ItemSelected(this, new DropDownSelectionEventArgs(selection));
@@ -434,10 +436,11 @@ namespace SYSALIN.Controls.Grid.DropDown
         {
             hideDropDownOnFocusLost = false;
             // Sets a private field of the inner text box by reflection, so Focus does not reselect
-            // the whole text. This throws if the field does not exist.
+            // the whole text. Where the field does not exist (Mono), this step is skipped.
             FieldInfo fi = textbox.GetType().GetField("selectionSet", BindingFlags.NonPublic | BindingFlags.Instance);
-            fi.SetValue(textbox, true);
-            Focus();
+            if (fi != null)
+                fi.SetValue(textbox, true);
+            textbox.Focus();
         }
 
         private void TryApplyFilter(TreeListView treeList)
