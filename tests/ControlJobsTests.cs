@@ -18,16 +18,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Runs alone: focus moves between shown forms, and Mono's Xlib input contexts (created as text boxes
-    /// take focus) are not safe from two threads at once.
-    /// </summary>
-    [CollectionDefinition("ControlJobs", DisableParallelization = true)]
-    public class ControlJobsCollection { }
-
-    /// <summary>
     /// ExCheckBox, ExComboBox with its DropDownList, TileColorProvider and ExLabel, used as the example does.
     /// </summary>
-    [Collection("ControlJobs")]
     public class ControlJobsTests : IDisposable
     {
         private sealed class Combo : ExComboBox
