@@ -43,13 +43,6 @@ namespace Tests
             typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { m });
         }
 
-        private static Bitmap Paint(Control c)
-        {
-            Bitmap bmp = new Bitmap(c.Width, c.Height);
-            c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
-            return bmp;
-        }
-
         [Fact]
         public void Click_OnMainPart_RaisesClick_SplitPartOpensMenuOnly()
         {
@@ -100,7 +93,7 @@ namespace Tests
         public void Paint_EachRenderType_HasItsOwnBody()
         {
             var colors = new[] { EnRenderType.Office2007, EnRenderType.Office2010, EnRenderType.Office2010Light, EnRenderType.Metro }
-                .Select(t => { using (Bitmap bmp = Paint(Show(new ExButton { RenderType = t, Text = "x" }))) return bmp.GetPixel(6, 11); })
+                .Select(t => { using (Bitmap bmp = TestGrid.Shot(Show(new ExButton { RenderType = t, Text = "x" }))) return bmp.GetPixel(6, 11); })
                 .ToList();
             Assert.Equal(4, colors.Distinct().Count());
             Assert.All(colors, c => Assert.Equal(255, c.A));
@@ -119,7 +112,7 @@ namespace Tests
             ExButton b = Show(new ExButton { MetroColorScheme = scheme, RenderType = EnRenderType.Metro });
             Mouse(b, true, 10, 10);
             Color c;
-            using (Bitmap bmp = Paint(b)) c = bmp.GetPixel(6, 11);
+            using (Bitmap bmp = TestGrid.Shot(b)) c = bmp.GetPixel(6, 11);
             int[] rgb = { c.R, c.G, c.B };
             if (strongest < 0)
                 Assert.True(rgb.Max() - rgb.Min() < 10 && rgb.Max() < 100, c.ToString());
@@ -137,7 +130,7 @@ namespace Tests
         public void Text_UsesForeColorOrRendererColour_GreyWhenDisabled(bool useForeColor, bool enabled, bool red)
         {
             ExButton b = Show(new ExButton { Text = "MMMM", Font = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold), ForeColor = Color.Red, UseForeColor = useForeColor, Enabled = enabled });
-            using (Bitmap bmp = Paint(b))
+            using (Bitmap bmp = TestGrid.Shot(b))
             {
                 var px = Enumerable.Range(30, 40).SelectMany(x => Enumerable.Range(4, 15).Select(y => bmp.GetPixel(x, y))).ToList();
                 Assert.Equal(red, px.Any(c => c.R > 200 && c.G < 60 && c.B < 60));
@@ -154,7 +147,7 @@ namespace Tests
             Bitmap img = new Bitmap(16, 16);
             using (Graphics g = Graphics.FromImage(img)) g.Clear(Color.Lime);
             ExButton b = Show(new ExButton { Image = img, ImageAlign = align, ImageOffset = new Point(offX, offY) });
-            using (Bitmap bmp = Paint(b))
+            using (Bitmap bmp = TestGrid.Shot(b))
             {
                 Assert.Equal(Color.Lime.ToArgb(), bmp.GetPixel(x, y).ToArgb());
                 Assert.Equal(Color.Lime.ToArgb(), bmp.GetPixel(x + 15, y + 15).ToArgb());

@@ -19,17 +19,6 @@ namespace Tests
     /// </summary>
     public class CellsTests : IDisposable
     {
-        private class Grid : TreeListView
-        {
-            public void ClickAt(Point p, bool press = false)
-            {
-                MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
-                if (press)
-                    OnMouseDown(e);
-                OnMouseClick(e);
-            }
-        }
-
         private class SumSummarizer : SummarizerBase
         {
             private int sum;
@@ -39,7 +28,7 @@ namespace Tests
         }
 
         private readonly Form form = new Form { Width = 900, Height = 300 };
-        private readonly Grid grid = new Grid { Dock = DockStyle.Fill, RowHeight = 40 };
+        private readonly TestGrid grid = new TestGrid { Dock = DockStyle.Fill, RowHeight = 40 };
 
         public void Dispose()
         {
@@ -63,10 +52,7 @@ namespace Tests
                 grid.Rows.Add(row);
                 cells.Add(cell);
             }
-            form.Controls.Add(grid);
-            form.Show();
-            grid.Refresh();
-            Application.DoEvents();
+            grid.ShowOn(form);
             return cells;
         }
 
@@ -97,7 +83,7 @@ namespace Tests
             List<string> seen = new List<string>();
             for (int i = 0; i < 3; i++)
             {
-                grid.ClickAt(At(cell.ParentRow, 100));
+                grid.MouseClickAt(At(cell.ParentRow, 100));
                 seen.Add(((CheckState)cell.Value).ToString());
             }
             Assert.Equal(expected, string.Join(",", seen));
@@ -121,8 +107,8 @@ namespace Tests
             List<TreeListCell> clicked = new List<TreeListCell>();
             column.CellClick += (s, e) => clicked.Add(e.Cell);
 
-            grid.ClickAt(At(cells[1].ParentRow, 10));
-            grid.ClickAt(At(cells[1].ParentRow, 100));
+            grid.MouseClickAt(At(cells[1].ParentRow, 10));
+            grid.MouseClickAt(At(cells[1].ParentRow, 100));
             Assert.Equal(new[] { cells[1] }, clicked);
         }
 
@@ -134,8 +120,8 @@ namespace Tests
             int clicks = 0;
             column.CellClick += (s, e) => clicks++;
 
-            grid.ClickAt(At(cell.ParentRow, 190));
-            grid.ClickAt(At(cell.ParentRow, 30));
+            grid.MouseClickAt(At(cell.ParentRow, 190));
+            grid.MouseClickAt(At(cell.ParentRow, 30));
             Assert.Equal(1, clicks);
         }
 
@@ -153,7 +139,7 @@ namespace Tests
 
             // Sweeping a click along the row finds the links in their order; the disabled one never.
             for (int x = 0; x < 200; x += 3)
-                grid.ClickAt(At(cell.ParentRow, x));
+                grid.MouseClickAt(At(cell.ParentRow, x));
             Assert.Equal(new[] { "first", "second" }, clicked.Distinct());
         }
 
@@ -195,7 +181,9 @@ namespace Tests
             Show(new TreeListDirectEditColumn { AllowEdit = true }, "x");
             Assert.IsType<DirectEditCell>(grid.FilterRow.Cells[0]);
 
-            grid.ClickAt(At(grid.FilterRow, 100), true);
+            Point p = At(grid.FilterRow, 100);
+            grid.Down(p);
+            grid.MouseClickAt(p);
             Assert.NotNull(grid.GetCurrentEditor());
         }
 

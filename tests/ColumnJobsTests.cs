@@ -21,15 +21,6 @@ namespace Tests
     /// </summary>
     public class ColumnJobsTests : IDisposable
     {
-        private sealed class Grid : TreeListView
-        {
-            public void Press(int x, int y) { OnMouseDown(Args(x, y)); }
-            public void Hover(int x, int y) { OnMouseMove(Args(x, y)); }
-            public void Release(int x, int y) { OnMouseUp(Args(x, y)); }
-            public void DoubleClickAt(int x, int y) { Press(x, y); OnMouseDoubleClick(Args(x, y)); }
-            private static MouseEventArgs Args(int x, int y) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0); }
-        }
-
         private sealed class Sum : SummarizerBase
         {
             private int sum;
@@ -40,7 +31,7 @@ namespace Tests
 
         private const string Long = "Item 2 with a much longer name";
         private readonly Form form = new Form { ClientSize = new Size(500, 250) };
-        private readonly Grid grid = new Grid { Dock = DockStyle.Fill };
+        private readonly TestGrid grid = new TestGrid { Dock = DockStyle.Fill };
 
         public ColumnJobsTests()
         {
@@ -56,23 +47,20 @@ namespace Tests
                 row.Cells.Add(new TreeListCell("n" + i));
                 grid.Rows.Add(row);
             }
-            form.Controls.Add(grid);
-            form.Show();
-            Paint();
+            grid.ShowOn(form);
         }
 
         public void Dispose() { form.Dispose(); }
 
-        private void Paint() { grid.Refresh(); Application.DoEvents(); }
         private TreeListColumn C(int i) { return grid.Columns[i]; }
         private string Order { get { return string.Join(",", grid.Columns.Cast<TreeListColumn>().Where(c => c.Visible).OrderBy(c => c.VisibleIndex).Select(c => c.Text)); } }
         private string Cities { get { return string.Join(",", grid.Rows.Cast<TreeListRow>().Select(r => r.Cells[2].Value)); } }
 
         private void DragHeader(TreeListColumn column, int x)
         {
-            grid.Press(column.Bounds.Left + 40, 10);
-            grid.Hover(x, 10);
-            grid.Release(x, 10);
+            grid.Down(new Point(column.Bounds.Left + 40, 10));
+            grid.Hover(new Point(x, 10));
+            grid.Up(new Point(x, 10));
         }
 
         [Theory]
@@ -90,11 +78,14 @@ namespace Tests
         [Fact]
         public void DoubleClickOnHeaderEdge_FitsTheWidestCell_WithoutSorting_MenuFitsAll()
         {
-            grid.DoubleClickAt(C(0).Bounds.Left + 50, 10);
+            Point inside = new Point(C(0).Bounds.Left + 50, 10);
+            grid.Down(inside);
+            grid.DoubleClickAt(inside);
             Assert.Equal(100, C(0).Width);
-            int edge = C(0).Bounds.Right;
-            grid.DoubleClickAt(edge, 10);
-            grid.Release(edge, 10);
+            Point onEdge = new Point(C(0).Bounds.Right, 10);
+            grid.Down(onEdge);
+            grid.DoubleClickAt(onEdge);
+            grid.Up(onEdge);
             int text = TextRenderer.MeasureText(Long, grid.Font).Width;
             Assert.InRange(C(0).Width, text, text + 30);
             Assert.Null(grid.SortColumn);
@@ -112,10 +103,10 @@ namespace Tests
         {
             grid.FixedColumnCount = fixedCount;
             form.ClientSize = new Size(300, 250);
-            Paint();
+            grid.Repaint();
             int left = C(0).Bounds.Left;
             grid.HorizontalScrollBar.Value = 120;
-            Paint();
+            grid.Repaint();
             Assert.Equal(left - shift, C(0).Bounds.Left);
             Assert.Equal(qtyHidden, C(1).Bounds.IsEmpty);
             if (qtyHidden)
@@ -132,7 +123,7 @@ namespace Tests
             foreach (int width in new[] { 700, 400 })
             {
                 form.ClientSize = new Size(width, 250);
-                Paint();
+                grid.Repaint();
                 Assert.Single(grid.Columns.Cast<TreeListColumn>().Select(c => c.Width).Distinct());
                 if (stretched)
                     Assert.InRange(C(3).Bounds.Right, width - 6, width - 1);
@@ -159,7 +150,7 @@ namespace Tests
         /// </summary>
         private bool[] Inked()
         {
-            Paint();
+            grid.Repaint();
             using (Bitmap bitmap = new Bitmap(grid.Width, grid.Height))
             {
                 grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
@@ -174,13 +165,13 @@ namespace Tests
         {
             grid.TreeMode = false;
             grid.ShowRowHeaders = false;
-            Paint();
+            grid.Repaint();
             C(1).Width = 60;
             C(3).Visible = false;
             DragHeader(C(2), C(0).Bounds.Left + 10);
-            Paint();
-            grid.Press(C(2).Bounds.Left + 40, 10);
-            grid.Release(C(2).Bounds.Left + 40, 10);
+            grid.Repaint();
+            grid.Down(new Point(C(2).Bounds.Left + 40, 10));
+            grid.Up(new Point(C(2).Bounds.Left + 40, 10));
             Assert.Equal("Bern,Oslo,Oslo,Rome", Cities);
             string saved = grid.SaveSettings();
 

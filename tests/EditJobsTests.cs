@@ -33,19 +33,8 @@ namespace Tests
             public BindingList<Item> Second { get; set; }
         }
 
-        private sealed class Grid : TreeListView
-        {
-            public bool Key(Keys key) { Message m = new Message(); return HandleProcessCmdKey(ref m, key); }
-            public void Down(Point p) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0)); }
-            public void DoubleClickAt(Point p)
-            {
-                Down(p);
-                OnMouseDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
-            }
-        }
-
         private readonly Form form = new Form { ClientSize = new Size(600, 250) };
-        private readonly Grid grid = new Grid { Dock = DockStyle.Fill, SelectionType = SelectionType.Cell };
+        private readonly TestGrid grid = new TestGrid { Dock = DockStyle.Fill, SelectionType = SelectionType.Cell };
         private readonly List<string> log = new List<string>();
 
         public EditJobsTests()
@@ -60,8 +49,6 @@ namespace Tests
 
         public void Dispose() { form.Dispose(); }
 
-        private void Paint() { grid.Refresh(); Application.DoEvents(); }
-
         private static Point At(TreeListCell cell) { return new Point(cell.ParentColumn.Bounds.X + 40, cell.ParentRow.Bounds.Y + 8); }
 
         private TreeListCell AddColumn(Type editor, params object[] values)
@@ -73,7 +60,7 @@ namespace Tests
                 row.Cells.Add(new TreeListCell(value));
                 grid.Rows.Add(row);
             }
-            Paint();
+            grid.Repaint();
             return grid.Rows[0].Cells[0];
         }
 
@@ -122,7 +109,9 @@ namespace Tests
             grid.EditorInitialized += (s, e) => ((TreeListDropDownEditor)e.Controller.Host.Editor).InitDropDownList(
                 new List<KeyValuePair<string, object>> { new KeyValuePair<string, object>("Low", 1), new KeyValuePair<string, object>("Mid", 2), new KeyValuePair<string, object>("High", 3) });
 
-            grid.DoubleClickAt(At(cell));
+            Point inside = At(cell);
+            grid.Down(inside);
+            grid.DoubleClickAt(inside);
             TreeListDropDownEditor editor = Assert.IsType<TreeListDropDownEditor>(grid.GetCurrentEditor());
             Assert.Equal("Mid", editor.Text);
             editor.SelectedIndex = 2;
@@ -158,7 +147,7 @@ namespace Tests
         {
             BindingList<Item> list = Items("a", "b");
             grid.DataSource = list;
-            Paint();
+            grid.Repaint();
             grid.BeforeCellValueChange += (s, e) => e.Cancel = cancel;
             grid.SelectElement(grid.Rows[1].Cells[column]);
             grid.Key(Keys.F2);
@@ -196,7 +185,7 @@ namespace Tests
         {
             BindingList<Item> list = Items("a", "b", "c");
             grid.DataSource = list;
-            Paint();
+            grid.Repaint();
             log.Clear();
             switch (change)
             {

@@ -20,12 +20,6 @@ namespace Tests
     /// </summary>
     public class FilterJobsTests : IDisposable
     {
-        private sealed class Grid : TreeListView
-        {
-            public void Press(Point p) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0)); }
-            public void ClickAt(Point p) { Press(p); OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0)); }
-        }
-
         public class Person
         {
             public string Name { get; set; }
@@ -34,7 +28,7 @@ namespace Tests
         }
 
         private readonly Form form = new Form { ClientSize = new Size(700, 300) };
-        private readonly Grid grid = new Grid { Dock = DockStyle.Fill };
+        private readonly TestGrid grid = new TestGrid { Dock = DockStyle.Fill };
         private readonly TreeListCheckBoxColumn done = new TreeListCheckBoxColumn { Name = "Done", Width = 80 };
         private readonly TreeListColumn note = new TreeListColumn { Name = "Note", Width = 200 };
 
@@ -88,7 +82,7 @@ namespace Tests
             return list;
         }
 
-        private void Show() { form.Show(); grid.Refresh(); Application.DoEvents(); }
+        private void Show() { form.Show(); grid.Repaint(); }
 
         private string Shown
         {
@@ -109,13 +103,6 @@ namespace Tests
         {
             Message m = Message.Create(c.Handle, message, (IntPtr)wParam, (IntPtr)((p.Y << 16) | p.X));
             typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { m });
-        }
-
-        private static Bitmap Paint(Control c)
-        {
-            Bitmap bitmap = new Bitmap(c.Width, c.Height);
-            c.DrawToBitmap(bitmap, new Rectangle(0, 0, c.Width, c.Height));
-            return bitmap;
         }
 
         private static bool Has(Bitmap bitmap, Rectangle area, Color color)
@@ -177,7 +164,7 @@ namespace Tests
             grid.ApplyGlobalFilter();
 
             Assert.Equal(shown, Shown);
-            Assert.Equal(marked, Has(Paint(grid), new Rectangle(280, 0, 200, grid.Height), Color.FromArgb(255, 0, 255)));
+            Assert.Equal(marked, Has(TestGrid.Shot(grid), new Rectangle(280, 0, 200, grid.Height), Color.FromArgb(255, 0, 255)));
         }
 
         [Fact]
@@ -192,9 +179,9 @@ namespace Tests
             grid.ApplyGlobalFilter();
             Point button = new Point(note.Bounds.Right - 11, note.Bounds.Top + 11);
             Rectangle indicator = new Rectangle(note.Bounds.Right - 19, note.Bounds.Top + 3, 16, 16);
-            Bitmap before = Paint(grid);
+            Bitmap before = TestGrid.Shot(grid);
 
-            grid.Press(button);
+            grid.Down(button);
             TextFilterControl popup = Assert.IsType<TextFilterControl>(grid.GetCurrentColumnFilter());
             Assert.Same(note, initialized);
             Assert.True(grid.InFilterMode);
@@ -206,10 +193,10 @@ namespace Tests
             Assert.False(grid.InFilterMode);
             Assert.True(note.Filter.IsApplied);
             Assert.Equal("Project 1", Shown);
-            Bitmap after = Paint(grid);
+            Bitmap after = TestGrid.Shot(grid);
             Assert.Contains(Enumerable.Range(0, 256), i => before.GetPixel(indicator.X + i % 16, indicator.Y + i / 16) != after.GetPixel(indicator.X + i % 16, indicator.Y + i / 16));
 
-            grid.Press(button);
+            grid.Down(button);
             box = ((TextFilterControl)grid.GetCurrentColumnFilter()).GetFilterTextBox();
             Assert.Equal("red", box.Text);
             Assert.Equal(SearchState.Searching, box.State);
@@ -234,7 +221,8 @@ namespace Tests
             Assert.Equal(CheckState.Indeterminate, cell.Value);
             foreach (var step in new[] { CheckState.Unchecked, CheckState.Checked, CheckState.Indeterminate }.Select((s, i) => new { s, i }))
             {
-                grid.ClickAt(at);
+                grid.Down(at);
+                grid.MouseClickAt(at);
                 Assert.Equal(step.s, cell.Value);
                 done.Filter.Value = cell.Value;
                 grid.ResetFilters(grid.Rows);
@@ -272,7 +260,7 @@ namespace Tests
             };
             Assert.Equal(2, grid.FilterRow.Cells.Count);
 
-            grid.Press(new Point(age.Bounds.Left + 30, grid.FilterRow.Bounds.Top + 10));
+            grid.Down(new Point(age.Bounds.Left + 30, grid.FilterRow.Bounds.Top + 10));
             grid.BeginEdit(true);
             ((Control)grid.GetCurrentEditor()).Text = "4";
             grid.ApplyEdit();
@@ -304,14 +292,14 @@ namespace Tests
                 box.GetTextBox().Text = text;
             Application.DoEvents();
             Assert.Empty(states);
-            Assert.True(Has(Paint(box), button, Color.Red));
+            Assert.True(Has(TestGrid.Shot(box), button, Color.Red));
             Wait(450);
             Assert.Equal(new[] { SearchState.Searching }, states.ToArray());
-            Assert.True(Has(Paint(box), button, Color.Blue));
+            Assert.True(Has(TestGrid.Shot(box), button, Color.Blue));
 
             Send(box, 0x202, 0, new Point(button.X + 8, 8));
             Assert.Equal(new[] { SearchState.Searching, SearchState.Search }, states.ToArray());
-            Assert.True(Has(Paint(box), button, Color.Red));
+            Assert.True(Has(TestGrid.Shot(box), button, Color.Red));
 
             states.Clear();
             manual.GetTextBox().Text = "x";

@@ -18,18 +18,8 @@ namespace Tests
     /// </summary>
     public class GridJobsTests : IDisposable
     {
-        private sealed class Grid : TreeListView
-        {
-            public void Down(Point p) { OnMouseDown(Args(p)); }
-            public void Hover(Point p) { OnMouseMove(Args(p)); }
-            public void Up(Point p) { OnMouseUp(Args(p)); }
-            public void ClickAt(Point p) { Down(p); Up(p); }
-            public void MouseOut() { OnMouseLeave(EventArgs.Empty); }
-            private static MouseEventArgs Args(Point p) { return new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0); }
-        }
-
         private readonly Form form = new Form { ClientSize = new Size(400, 300) };
-        private readonly Grid grid = new Grid { Dock = DockStyle.Fill };
+        private readonly TestGrid grid = new TestGrid { Dock = DockStyle.Fill };
 
         public GridJobsTests()
         {
@@ -41,9 +31,7 @@ namespace Tests
             AddRow(grid.Rows, "alpha", "B", 1);
             AddRow(grid.Rows, "charlie", "A", 2);
             AddRow(grid.Rows, "bravo", "B", 4);
-            form.Controls.Add(grid);
-            form.Show();
-            Paint();
+            grid.ShowOn(form);
         }
 
         public void Dispose() { form.Dispose(); }
@@ -60,16 +48,9 @@ namespace Tests
 
         private TreeListRow R(int i) { return grid.Rows[i]; }
         private TreeListColumn C(string name) { return grid.Columns.Cast<TreeListColumn>().Single(c => c.Name == name); }
+        private void DownUp(Point p) { grid.Down(p); grid.Up(p); }
         private static Point Mid(Rectangle r) { return new Point(r.X + r.Width / 2, r.Y + r.Height / 2); }
         private static string Names(TreeListRowCollection rows) { return string.Join(",", rows.Cast<TreeListRow>()); }
-        private void Paint() { grid.Refresh(); Application.DoEvents(); }
-
-        private Bitmap Shot()
-        {
-            Bitmap bitmap = new Bitmap(grid.Width, grid.Height);
-            grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
-            return bitmap;
-        }
 
         [Fact]
         public void EachRenderStyleHasItsOwnLook_Office2010LightThroughTheSameRenderer()
@@ -78,14 +59,14 @@ namespace Tests
             foreach (EnRenderType type in new[] { EnRenderType.Office2007, EnRenderType.Office2010, EnRenderType.Office2010Light, EnRenderType.Metro })
             {
                 grid.RenderType = type;
-                borders.Add(Shot().GetPixel(0, 150).ToArgb());
+                borders.Add(TestGrid.Shot(grid).GetPixel(0, 150).ToArgb());
             }
             grid.RenderType = EnRenderType.Office2010;
             ITreeListRenderer office2010 = grid.Renderer;
             grid.RenderType = EnRenderType.Office2010Light;
             Assert.Same(office2010, grid.Renderer);
             grid.Renderer = new XPTreeListRenderer();
-            borders.Add(Shot().GetPixel(0, 150).ToArgb());
+            borders.Add(TestGrid.Shot(grid).GetPixel(0, 150).ToArgb());
             Assert.Equal(5, borders.Distinct().Count());
         }
 
@@ -100,11 +81,11 @@ namespace Tests
             grid.BeforeRowCollapse += (s, e) => { log.Add("before collapse " + e.Row); e.Cancel = cancel; };
             grid.AfterRowCollapse += (s, e) => log.Add("after collapse " + e.Row);
             Point glyph = Mid(R(0).ExpansionBounds);
-            grid.ClickAt(glyph);
+            DownUp(glyph);
             Assert.Equal(!cancel, R(0).IsExpanded);
-            Paint();
-            grid.ClickAt(glyph);
-            grid.ClickAt(new Point(glyph.X + 60, glyph.Y));
+            grid.Repaint();
+            DownUp(glyph);
+            DownUp(new Point(glyph.X + 60, glyph.Y));
             Assert.False(R(0).IsExpanded);
             Assert.Equal(events, string.Join(",", log));
         }
@@ -113,8 +94,8 @@ namespace Tests
         public void ClickOnTheTopLeftCorner_SelectsEveryDisplayedRow()
         {
             grid.ExpandRow(R(0));
-            Paint();
-            grid.ClickAt(new Point(10, 10));
+            grid.Repaint();
+            DownUp(new Point(10, 10));
             Assert.Equal(7, grid.SelectedElements.Count);
             Assert.True(R(0).Children[2].IsSelected);
         }
@@ -124,7 +105,7 @@ namespace Tests
         {
             Func<int> indicator = () =>
             {
-                Bitmap shot = Shot();
+                Bitmap shot = TestGrid.Shot(grid);
                 Rectangle r = C("Name").Bounds;
                 int dark = 0;
                 for (int x = r.Right - 16; x < r.Right - 2; x++)
@@ -134,17 +115,17 @@ namespace Tests
             };
             Assert.Equal(0, indicator());
             Point header = Mid(C("Name").Bounds);
-            grid.ClickAt(header);
+            DownUp(header);
             Assert.Equal("alpha,bravo,charlie,delta", Names(grid.Rows));
             Assert.Equal(SortOrder.Ascending, C("Name").SortDirection);
             Assert.NotEqual(0, indicator());
-            grid.ClickAt(header);
+            DownUp(header);
             Assert.Equal("delta,charlie,bravo,alpha", Names(grid.Rows));
-            grid.ClickAt(Mid(C("Val").Bounds));
+            DownUp(Mid(C("Val").Bounds));
             Assert.Equal("alpha,charlie,delta,bravo", Names(grid.Rows));
             Assert.Equal(SortOrder.None, C("Name").SortDirection);
             grid.AllowSort = false;
-            grid.ClickAt(header);
+            DownUp(header);
             Assert.Same(C("Val"), grid.SortColumn);
             Assert.Equal("alpha,charlie,delta,bravo", Names(grid.Rows));
         }
@@ -167,7 +148,7 @@ namespace Tests
             grid.TreeMode = false;
             grid.ShowRowHeaders = false;
             grid.ShowGroupBox = true;
-            Paint();
+            grid.Repaint();
             List<string> log = new List<string>();
             grid.GroupCollapsed += (s, e) => log.Add("collapsed " + e.Group.Value);
             grid.GroupExpanded += (s, e) => log.Add("expanded " + e.Group.Value);
@@ -176,16 +157,16 @@ namespace Tests
             grid.Up(new Point(60, 15));
             Assert.Equal(new[] { C("Cat") }, grid.GroupingColumns);
             Assert.Equal("A:delta,charlie B:alpha,bravo", string.Join(" ", grid.Groups.Cast<TreeListGroup>().Select(g => g.Value + ":" + Names(g.Rows))));
-            Paint();
-            grid.ClickAt(Mid(C("Name").Bounds));
+            grid.Repaint();
+            DownUp(Mid(C("Name").Bounds));
             Assert.Equal("A:charlie,delta B:alpha,bravo", string.Join(" ", grid.Groups.Cast<TreeListGroup>().Select(g => g.Value + ":" + Names(g.Rows))));
-            Paint();
+            grid.Repaint();
             TreeListGroup a = grid.Groups.Cast<TreeListGroup>().First();
-            grid.ClickAt(Mid(a.ExpansionBounds));
-            Paint();
-            grid.ClickAt(Mid(a.ExpansionBounds));
+            DownUp(Mid(a.ExpansionBounds));
+            grid.Repaint();
+            DownUp(Mid(a.ExpansionBounds));
             Assert.Equal("collapsed A,expanded A", string.Join(",", log));
-            Paint();
+            grid.Repaint();
             grid.Down(Mid(C("Cat").Bounds));
             grid.Hover(Mid(C("Val").Bounds));
             grid.Up(Mid(C("Val").Bounds));
@@ -213,7 +194,7 @@ namespace Tests
             List<Rectangle> painted = new List<Rectangle>();
             grid.RowDetailsPaint += (s, e) => painted.Add(e.Bounds);
             R(1).RowDetails = new TreeListRowDetails();
-            Paint();
+            grid.Repaint();
             Rectangle strip = R(1).DetailsExpansionBounds;
             Assert.Equal(R(1).Bounds.Bottom, strip.Top);
             Assert.Equal(9, strip.Height);
@@ -221,15 +202,15 @@ namespace Tests
             Assert.Equal(R(1).Bounds.Y + 22 + 50, R(2).Bounds.Y);
 
             Point inStrip = new Point(strip.X + 30, strip.Y + 5);
-            int plain = Shot().GetPixel(inStrip.X, inStrip.Y).ToArgb();
+            int plain = TestGrid.Shot(grid).GetPixel(inStrip.X, inStrip.Y).ToArgb();
             grid.Hover(inStrip);
-            Assert.NotEqual(plain, Shot().GetPixel(inStrip.X, inStrip.Y).ToArgb());
+            Assert.NotEqual(plain, TestGrid.Shot(grid).GetPixel(inStrip.X, inStrip.Y).ToArgb());
             grid.MouseOut();
-            Assert.Equal(plain, Shot().GetPixel(inStrip.X, inStrip.Y).ToArgb());
+            Assert.Equal(plain, TestGrid.Shot(grid).GetPixel(inStrip.X, inStrip.Y).ToArgb());
 
             painted.Clear();
-            grid.ClickAt(inStrip);
-            Paint();
+            DownUp(inStrip);
+            grid.Repaint();
             Assert.False(R(1).RowDetails.IsExpanded);
             Assert.Empty(painted);
             Assert.Equal(R(1).Bounds.Y + 22 + 8, R(2).Bounds.Y);
@@ -240,14 +221,14 @@ namespace Tests
         {
             grid.BusyWaitText = "Loading the rows...";
             Point inBox = new Point(200, 150);
-            int before = Shot().GetPixel(inBox.X, inBox.Y).ToArgb();
+            int before = TestGrid.Shot(grid).GetPixel(inBox.X, inBox.Y).ToArgb();
             grid.StartBusyWait();
             Assert.False(grid.Enabled);
-            Bitmap busy = Shot();
+            Bitmap busy = TestGrid.Shot(grid);
             Assert.Contains(Enumerable.Range(170, 60).Select(x => busy.GetPixel(x, 150)), c => c.GetBrightness() < 0.5);
             grid.StopBusyWait();
             Assert.True(grid.Enabled);
-            Assert.Equal(before, Shot().GetPixel(inBox.X, inBox.Y).ToArgb());
+            Assert.Equal(before, TestGrid.Shot(grid).GetPixel(inBox.X, inBox.Y).ToArgb());
         }
     }
 }

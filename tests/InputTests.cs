@@ -16,18 +16,8 @@ namespace Tests
     /// </summary>
     public class InputTests : IDisposable
     {
-        private sealed class Grid : TreeListView
-        {
-            public void Down(int x, int y) { OnMouseDown(Args(x, y)); }
-            public void Hover(int x, int y) { OnMouseMove(Args(x, y)); }
-            public void Up(int x, int y) { OnMouseUp(Args(x, y)); }
-            public void Wheel(int delta) { OnMouseWheel(new MouseEventArgs(MouseButtons.None, 0, 50, 50, delta)); }
-            public bool Key(Keys key) { Message m = new Message(); return HandleProcessCmdKey(ref m, key); }
-            private static MouseEventArgs Args(int x, int y) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0); }
-        }
-
         private readonly Form form = new Form { ClientSize = new Size(400, 200) };
-        private readonly Grid grid = new Grid { Dock = DockStyle.Fill };
+        private readonly TestGrid grid = new TestGrid { Dock = DockStyle.Fill };
 
         public InputTests()
         {
@@ -37,15 +27,12 @@ namespace Tests
                 grid.Rows.Add(NewRow("r" + i, new TreeListCell("r" + i + ".c")));
             R(1).Children.Add(NewRow("r1.0", new TreeListCell()));
             R(1).Children.Add(NewRow("r1.1", new TreeListCell()));
-            form.Controls.Add(grid);
-            form.Show();
-            Paint();
+            grid.ShowOn(form);
         }
 
         public void Dispose() { form.Dispose(); }
 
         private TreeListRow R(int i) { return grid.Rows[i]; }
-        private void Paint() { grid.Refresh(); Application.DoEvents(); }
         private string Selected { get { return string.Join(",", grid.SelectedElements.Cast<TreeListElement>().Select(e => e is TreeListCell ? ((TreeListCell)e).Text : e.ToString())); } }
         private int Widths { get { return grid.Columns.Cast<TreeListColumn>().Sum(c => c.Width); } }
 
@@ -58,9 +45,10 @@ namespace Tests
             return row;
         }
 
-        private void Press(TreeListRow row, int column = 0) { grid.Down(grid.Columns[column].Bounds.X + 10, row.Bounds.Y + 8); }
-        private void Drag(TreeListRow row, int column = 0) { grid.Hover(grid.Columns[column].Bounds.X + 10, row.Bounds.Y + 8); }
-        private void Release(TreeListRow row, int column = 0) { grid.Up(grid.Columns[column].Bounds.X + 10, row.Bounds.Y + 8); }
+        private Point At(TreeListRow row, int column) { return new Point(grid.Columns[column].Bounds.X + 10, row.Bounds.Y + 8); }
+        private void Press(TreeListRow row, int column = 0) { grid.Down(At(row, column)); }
+        private void Drag(TreeListRow row, int column = 0) { grid.Hover(At(row, column)); }
+        private void Release(TreeListRow row, int column = 0) { grid.Up(At(row, column)); }
 
         [Theory]
         [InlineData(true, true, "r0,r1,r2,r3")]
@@ -89,7 +77,7 @@ namespace Tests
         public void Mouse_CellDrag_SelectsRectangle_AndMarksHeaders()
         {
             grid.SelectionType = SelectionType.Cell;
-            Paint();
+            grid.Repaint();
             Press(R(0), 1);
             Drag(R(2), 2);
             Release(R(2), 2);
@@ -151,7 +139,7 @@ namespace Tests
             grid.Key(Keys.End);
             Assert.Equal("r19", Selected);
             Assert.Equal(grid.VerticalScrollBar.Maximum, grid.VerticalScrollBar.Value);
-            Paint();
+            grid.Repaint();
             grid.Key(Keys.Up);
             Assert.Equal(grid.VerticalScrollBar.Maximum, grid.VerticalScrollBar.Value);
             grid.Key(Keys.Home);
@@ -173,7 +161,7 @@ namespace Tests
         public void Keys_InCellSelection_MoveAcrossColumns_EditCancelAndApply()
         {
             grid.SelectionType = SelectionType.Cell;
-            Paint();
+            grid.Repaint();
             grid.Key(Keys.Right);
             grid.Key(Keys.Right);
             grid.Key(Keys.Right);
@@ -222,11 +210,11 @@ namespace Tests
         {
             if (rightToLeft) grid.RightToLeft = RightToLeft.Yes;
             if (proportional) grid.ColumnAdjustMode = ColumnAdjustMode.Proportional;
-            Paint();
+            grid.Repaint();
             TreeListColumn column = grid.Columns[0];
             int total = Widths;
-            grid.Down(rightToLeft ? column.Bounds.Left : column.Bounds.Right, 10);
-            grid.Up(rightToLeft ? column.Bounds.Right - width : column.Bounds.Left + width - 1, 10);
+            grid.Down(new Point(rightToLeft ? column.Bounds.Left : column.Bounds.Right, 10));
+            grid.Up(new Point(rightToLeft ? column.Bounds.Right - width : column.Bounds.Left + width - 1, 10));
             Assert.Equal(expected, column.Width);
             Assert.Equal(proportional ? total : total - 150 + expected, Widths);
         }
@@ -236,10 +224,10 @@ namespace Tests
         {
             grid.AllowResizeRows = true;
             int bottom = R(0).Bounds.Bottom;
-            grid.Hover(10, bottom);
-            grid.Down(10, bottom);
-            grid.Hover(10, bottom + 1);
-            grid.Up(10, bottom + 20);
+            grid.Hover(new Point(10, bottom));
+            grid.Down(new Point(10, bottom));
+            grid.Hover(new Point(10, bottom + 1));
+            grid.Up(new Point(10, bottom + 20));
             Assert.Equal(42, R(0).Height);
             Assert.Empty(grid.SelectedElements);
         }
@@ -259,7 +247,7 @@ namespace Tests
         public void ScrollIntoView_ScrollsToTheRowOffset_ThroughExpandedRowsAndGroups()
         {
             grid.ExpandRow(R(1));
-            Paint();
+            grid.Repaint();
             grid.ScrollIntoView(R(5));
             Assert.Equal(7 * 22, grid.VerticalScrollBar.Value);
             grid.ScrollIntoView(R(1).Children[1]);
@@ -268,7 +256,7 @@ namespace Tests
             first.IsExpanded = false;
             first.RowsArray = new[] { R(0), R(1) };
             grid.Groups.Add(new TreeListGroup(grid) { Value = 2 }).RowsArray = grid.Rows.Cast<TreeListRow>().Skip(2).ToArray();
-            Paint();
+            grid.Repaint();
             grid.ScrollIntoView(R(4));
             Assert.Equal(2 * 23 + 2 * 22, grid.VerticalScrollBar.Value);
         }
