@@ -173,6 +173,7 @@ namespace Tests
             grid.Down(new Point(C(2).Bounds.Left + 40, 10));
             grid.Up(new Point(C(2).Bounds.Left + 40, 10));
             Assert.Equal("Bern,Oslo,Oslo,Rome", Cities);
+            grid.GroupByColumns(new[] { C(3), C(1) });
             string saved = grid.SaveSettings();
 
             C(1).Width = 150;
@@ -190,6 +191,7 @@ namespace Tests
             Assert.Equal("Bern,Oslo,Oslo,Rome", Cities);
             Assert.Equal(ColumnAdjustMode.Absolute, grid.ColumnAdjustMode);
             Assert.Equal(23, grid.ColumnHeadersHeight);
+            Assert.Equal(new[] { C(3), C(1) }, grid.GroupingColumns);
         }
 
         [Theory]

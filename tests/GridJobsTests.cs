@@ -51,6 +51,8 @@ namespace Tests
         private void DownUp(Point p) { grid.Down(p); grid.Up(p); }
         private static Point Mid(Rectangle r) { return new Point(r.X + r.Width / 2, r.Y + r.Height / 2); }
         private static string Names(TreeListRowCollection rows) { return string.Join(",", rows.Cast<TreeListRow>()); }
+        /// <summary>Each group as Value:rows, or Value[subgroups] where it has subgroups.</summary>
+        private static string Tree(TreeListGroupCollection groups) { return string.Join(" ", groups.Cast<TreeListGroup>().Select(g => g.Children.Count > 0 ? g.Value + "[" + Tree(g.Children) + "]" : g.Value + ":" + Names(g.Rows))); }
 
         [Fact]
         public void EachRenderStyleHasItsOwnLook_Office2010LightThroughTheSameRenderer()
@@ -156,16 +158,26 @@ namespace Tests
             grid.Hover(new Point(60, 15));
             grid.Up(new Point(60, 15));
             Assert.Equal(new[] { C("Cat") }, grid.GroupingColumns);
-            Assert.Equal("A:delta,charlie B:alpha,bravo", string.Join(" ", grid.Groups.Cast<TreeListGroup>().Select(g => g.Value + ":" + Names(g.Rows))));
+            Assert.Equal("A:delta,charlie B:alpha,bravo", Tree(grid.Groups));
             grid.Repaint();
             DownUp(Mid(C("Name").Bounds));
-            Assert.Equal("A:charlie,delta B:alpha,bravo", string.Join(" ", grid.Groups.Cast<TreeListGroup>().Select(g => g.Value + ":" + Names(g.Rows))));
+            Assert.Equal("A:charlie,delta B:alpha,bravo", Tree(grid.Groups));
             grid.Repaint();
             TreeListGroup a = grid.Groups.Cast<TreeListGroup>().First();
             DownUp(Mid(a.ExpansionBounds));
             grid.Repaint();
             DownUp(Mid(a.ExpansionBounds));
             Assert.Equal("collapsed A,expanded A", string.Join(",", log));
+            grid.Repaint();
+            grid.Down(Mid(C("Val").Bounds));
+            grid.Hover(new Point(250, 15));
+            grid.Up(new Point(250, 15));
+            Assert.Equal("A[3:delta 2:charlie] B[1:alpha 4:bravo]", Tree(grid.Groups));
+            Assert.Equal("A/2", R(2).ParentGroup.ParentGroup.Value + "/" + R(2).ParentGroup.Value);
+            grid.Repaint();
+            grid.Down(Mid(C("Val").Bounds));
+            grid.Hover(Mid(C("Name").Bounds));
+            grid.Up(Mid(C("Name").Bounds));
             grid.Repaint();
             grid.Down(Mid(C("Cat").Bounds));
             grid.Hover(Mid(C("Val").Bounds));

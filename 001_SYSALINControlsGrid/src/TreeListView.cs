@@ -2234,14 +2234,38 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			OnRowsDisplayed();
 		}
 
+		/// <summary>
+		/// Groups the rows by the first of groupCols into groups, and the rows of each group by the
+		/// rest of groupCols into its Children. Only the groups of the last column hold rows.
+		/// </summary>
 		static TreeListGroupCollection SuperFastAssignRowsToGroups(TreeListView t, TreeListGroupCollection groups, IList<TreeListRow> rows,IList<TreeListColumn> groupCols)
 		{
-		return null;
+			// The grouping key is the cell value at the column's Index, so rows with equal values
+			// share a group at that level.
+			foreach (var go in rows.GroupBy(r => r.Cells[groupCols[0].Index].Value))
+			{
+				var group = new TreeListGroup(t) { Value = go.Key, Level = t.groupingColumns.Count - groupCols.Count, Column = groupCols[0] };
+				if (groupCols.Count > 1)
+					SuperFastAssignRowsToGroups(t, group.Children, go.ToList(), groupCols.Skip(1).ToList());
+				else
+				{
+					group.RowsArray = go.ToArray();
+					//link up rows with groups
+					foreach (TreeListRow row in go)
+						row.ParentGroup = group;
+				}
+				//display the row count "(123)" next to the group value
+				if (t.ShowRowCountInGroupHeaders && group.Count > 0)
+					group.Value = string.Format("{0} ({1})", group.Value, group.Count);
+				groups.Add(group);
+			}
+			return groups;
 		}
 		/// <summary>
-		/// Groups rows separately by each grouping column and collects all groups into one flat
-		/// list. Level is the column's position in groupingColumns. With no top-level rows it
-		/// returns before raising BeforeGrouping and leaves Groups unchanged.
+		/// Groups rows level by level: the groups of the first grouping column go into Groups, each
+		/// with the groups of the next column in its Children. Level is the column's position in
+		/// groupingColumns. With no top-level rows it returns before raising BeforeGrouping and
+		/// leaves Groups unchanged.
 		/// </summary>
 		internal void AssignRowsToGroups()
 		{
@@ -2250,37 +2274,11 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				var canBeGrouped = Rows.OfType<TreeListRow>().ToArray();
 				if (canBeGrouped.Length <= 0) return;
 				OnBeforeGrouping();
-				var sw = Stopwatch.StartNew();
-
-				var res = new List<TreeListGroup>();
-
-					//group the rows by the cell value of each grouping column
-					int index = 0;
-					while(index < groupingColumns.Count)
-						{
-							// The grouping key is the cell value at the column's Index, so rows
-							// with equal values share a group at that level.
-							res.AddRange(from r in canBeGrouped
-									group r by r.Cells[groupingColumns[index].Index].Value into go
-									select new TreeListGroup(this) { Value = go.Key, Level = index, Column = groupingColumns[index], RowsArray = go.ToArray()});
-							index++;
-						}
-
-					//link up rows with groups
-					res.ForEach(r => r.Rows.OfType<TreeListRow>().ToList().ForEach(tlr => tlr.ParentGroup = r));
-
-					//display the row count "(123)" next to the group value
-					if (ShowRowCountInGroupHeaders)
-						res.ForEach(g => g.Value = g.Count > 0 ? string.Format("{0} ({1})", g.Value, g.Count) : g.Value);
-
-					//link up the groups to the grid's Groups property
-					this.groups.Clear();
-					// Rows are linked level by level, so each row's ParentGroup ends up as its
-					// group for the last grouping column. Groups is replaced in full.
-					res.ForEach(g => this.groups.Add(g));
-					sw.Stop();
-					OnAfterGrouping();
-				}
+				// Groups is replaced in full.
+				this.groups.Clear();
+				SuperFastAssignRowsToGroups(this, this.groups, canBeGrouped, groupingColumns);
+				OnAfterGrouping();
+			}
 		}
 
 		/// <summary>
@@ -3175,7 +3173,10 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			if (groupingColumns != null)
 			{
 				foreach (TreeListColumn column in groupingColumns)
+				{
 					column.Grouped = true;
+					column.GroupLevel = groupingColumns.IndexOf(column) + 1;
+				}
 				AssignRowsToGroups();
 			}
 			else
