@@ -78,7 +78,7 @@ namespace Tests
         [InlineData(true, "Checked,Indeterminate,Unchecked")]
         public void CheckBoxClickCyclesState(bool triState, string expected)
         {
-            CheckBoxCell cell = (CheckBoxCell)Show(new TreeListCheckBoxColumn(), false)[0];
+            CheckBoxCell cell = (CheckBoxCell)Show(new TreeListCheckBoxColumn { AllowEdit = true }, false)[0];
             cell.TriState = triState;
             List<string> seen = new List<string>();
             for (int i = 0; i < 3; i++)
@@ -87,6 +87,9 @@ namespace Tests
                 seen.Add(((CheckState)cell.Value).ToString());
             }
             Assert.Equal(expected, string.Join(",", seen));
+            grid.Down(At(cell.ParentRow, 100));
+            grid.DoubleClickAt(At(cell.ParentRow, 100));
+            Assert.False(grid.InEditMode);
         }
 
         [Theory]

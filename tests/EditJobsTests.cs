@@ -140,10 +140,11 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(0, false, "x")]
-        [InlineData(0, true, "b")]
-        [InlineData(1, false, 2)]
-        public void EditingABoundCell_WritesIntoTheItem_UnlessCancelledOrNotConvertible(int column, bool cancel, object expected)
+        [InlineData(0, false, "x", "x")]
+        [InlineData(0, true, "x", "b")]
+        [InlineData(1, false, "x", 2)]
+        [InlineData(1, false, "30", 30)]
+        public void EditingABoundCell_WritesIntoTheItem_UnlessCancelledOrNotConvertible(int column, bool cancel, string typed, object expected)
         {
             BindingList<Item> list = Items("a", "b");
             grid.DataSource = list;
@@ -151,12 +152,12 @@ namespace Tests
             grid.BeforeCellValueChange += (s, e) => e.Cancel = cancel;
             grid.SelectElement(grid.Rows[1].Cells[column]);
             grid.Key(Keys.F2);
-            grid.GetCurrentEditor().Data = "x";
+            grid.GetCurrentEditor().Data = typed;
             log.Clear();
             grid.Key(Keys.Return);
 
             Assert.Equal(expected, column == 0 ? (object)list[1].Name : list[1].Level);
-            Assert.Equal("after x" + (cancel ? " cancelled" : ""), log.Last());
+            Assert.Equal("after " + typed + (cancel ? " cancelled" : ""), log.Last());
             Assert.False(grid.InEditMode);
         }
 

@@ -218,15 +218,14 @@ namespace Tests
             done.Filter.IsApplied = true;
             string[] expected = { "Project 1,Project 3", "Project 2,Project 4", "Project 1,Project 2,Project 3,Project 4" };
 
+            grid.AfterCellValueChange += (s, e) => { done.Filter.Value = e.NewValue; grid.ResetFilters(grid.Rows); grid.ApplyColumnFilters(grid.Rows); };
+
             Assert.Equal(CheckState.Indeterminate, cell.Value);
             foreach (var step in new[] { CheckState.Unchecked, CheckState.Checked, CheckState.Indeterminate }.Select((s, i) => new { s, i }))
             {
                 grid.Down(at);
                 grid.MouseClickAt(at);
                 Assert.Equal(step.s, cell.Value);
-                done.Filter.Value = cell.Value;
-                grid.ResetFilters(grid.Rows);
-                grid.ApplyColumnFilters(grid.Rows);
                 Assert.Equal(expected[step.i], Shown);
             }
         }

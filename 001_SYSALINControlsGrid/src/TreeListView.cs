@@ -941,8 +941,9 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 					PropertyDescriptor property = dataBindingMgr.CurrencyManager.GetItemProperties().Find(e.Cell.ParentColumn.DataPropertyName, false);
 					try
 					{
+						// A string for a property of another type goes through that property's converter.
 						if (boundItem != null && property != null)
-							property.SetValue(boundItem, e.NewValue);
+							property.SetValue(boundItem, e.NewValue is string && !property.PropertyType.IsAssignableFrom(typeof(string)) ? property.Converter.ConvertFromString((string)e.NewValue) : e.NewValue);
 						dataBindingMgr.CurrencyManager.EndCurrentEdit();
 					}
 					catch
@@ -3851,7 +3852,8 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 					column = cell.ParentColumn;
 				}
 
-				if(cell is ImageCell)
+				// Image and check-box cells toggle themselves and take no editor.
+				if(cell is ImageCell || cell is CheckBoxCell)
                     return;
 
 				if (keyboardInput.ScrollAlignLeft(cell) || keyboardInput.ScrollAlignTop(cell))

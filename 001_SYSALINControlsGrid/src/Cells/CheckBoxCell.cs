@@ -49,7 +49,8 @@ namespace SYSALIN.Controls.Grid.Cells
 
         /// <summary>
         /// Unchecked goes to Checked; Checked goes to Indeterminate with TriState, else back to
-        /// Unchecked; Indeterminate goes to Unchecked. A data row reports the change like an edit.
+        /// Unchecked; Indeterminate goes to Unchecked. The change is reported like an edit, in the
+        /// filter row too.
         /// </summary>
         private void CycleValue()
         {
@@ -63,8 +64,7 @@ namespace SYSALIN.Controls.Grid.Cells
 
             if (TreeListView == null)
                 return;
-            if (!(ParentRow is TreeListFilterRow))
-                TreeListView.OnAfterCellValueChange(new CellCancelEventArgs(this, Value));
+            TreeListView.OnAfterCellValueChange(new CellCancelEventArgs(this, Value));
             TreeListView.Invalidate();
         }
 
