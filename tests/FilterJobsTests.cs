@@ -298,6 +298,7 @@ namespace Tests
 
             Send(box, 0x202, 0, new Point(button.X + 8, 8));
             Assert.Equal(new[] { SearchState.Searching, SearchState.Search }, states.ToArray());
+            Assert.Equal("", box.GetTextBox().Text);
             Assert.True(Has(TestGrid.Shot(box), button, Color.Red));
 
             states.Clear();

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SYSALIN.Controls.Common;
 using SYSALIN.Controls.Grid;
+using SYSALIN.Controls.Grid.Columns;
 using SYSALIN.Controls.Grid.Data;
 using SYSALIN.Controls.Grid.Render;
 using Xunit;
@@ -238,6 +239,10 @@ namespace Tests
             Assert.False(grid.Enabled);
             Bitmap busy = TestGrid.Shot(grid);
             Assert.Contains(Enumerable.Range(170, 60).Select(x => busy.GetPixel(x, 150)), c => c.GetBrightness() < 0.5);
+            using (ColumnChooserControl chooser = new ColumnChooserControl())
+                chooser.Create(grid);
+            ImageConverter png = new ImageConverter();
+            Assert.Equal(png.ConvertTo(busy, typeof(byte[])), png.ConvertTo(TestGrid.Shot(grid), typeof(byte[])));
             grid.StopBusyWait();
             Assert.True(grid.Enabled);
             Assert.Equal(before, TestGrid.Shot(grid).GetPixel(inBox.X, inBox.Y).ToArgb());

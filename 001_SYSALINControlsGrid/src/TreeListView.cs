@@ -1937,6 +1937,9 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			{
 				try
 				{
+					// The renderer may be shared with another grid (the column chooser's), so it is
+					// handed this grid again before painting it.
+					Renderer.Initialize(this);
 					// Layout is rebuilt on every paint. Column bounds, rows and scroll ranges all
 					// come out of this pass.
 					ComputeLayout();

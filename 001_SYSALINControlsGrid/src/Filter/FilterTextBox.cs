@@ -495,7 +495,7 @@ namespace SYSALIN.Controls.Grid.Filter
                     State = IsEmpty ? SearchState.Search : SearchState.Searching;
                 else
                 {
-                    UpdateText( EmptyText );
+                    ResetText();
                     State = SearchState.Search;
                 }
             }
