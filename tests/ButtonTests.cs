@@ -62,6 +62,14 @@ namespace Tests
             Assert.Equal(1, clicks);
             Assert.True(menu.Visible);
             menu.Close();
+
+            // A wider split area set after the size still ends at the right edge.
+            b.SplitButtonWidth = 40;
+            Mouse(b, true, 70, 10);
+            Mouse(b, false, 70, 10);
+            Assert.Equal(1, clicks);
+            Assert.True(menu.Visible);
+            menu.Close();
             menu.Dispose();
         }
 

@@ -161,6 +161,23 @@ namespace Tests
             }
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void BoolImageCellShowsTheImageGivenForItsValue(bool value)
+        {
+            Show(new TreeListColumn());
+            Bitmap trueImage = new Bitmap(16, 16), falseImage = new Bitmap(16, 16);
+            using (Graphics g = Graphics.FromImage(trueImage)) g.Clear(Color.Blue);
+            using (Graphics g = Graphics.FromImage(falseImage)) g.Clear(Color.Red);
+            TreeListRow row = new TreeListRow(grid);
+            BoolImageCell cell = new BoolImageCell(value, trueImage, falseImage);
+            row.Cells.Add(cell);
+            grid.Rows.Add(row);
+            using (Bitmap bitmap = Paint(cell, 60, 30))
+                Assert.Contains((value ? Color.Blue : Color.Red).ToArgb(), Enumerable.Range(0, 60).Select(x => bitmap.GetPixel(x, 15).ToArgb()));
+        }
+
         [Fact]
         public void HeaderDetailDrawsHeaderAboveDetail()
         {

@@ -108,6 +108,13 @@ namespace Tests
                 case CheckBoxPosition.Top: Assert.Equal(3, boxArea.Y); Assert.True(textArea.Top > boxArea.Bottom); break;
                 case CheckBoxPosition.Bottom: Assert.Equal(box.Height - 3, boxArea.Bottom); Assert.True(boxArea.Top > textArea.Bottom); break;
             }
+
+            // Sized by hand, the control still raises Resize.
+            int resized = 0;
+            box.Resize += (s, e) => resized++;
+            box.AutoSize = false;
+            box.Size = new Size(box.Width + 40, box.Height + 20);
+            Assert.Equal(1, resized);
         }
 
         private static Rectangle Area(Bitmap bmp, Func<Color, bool> match)

@@ -229,6 +229,7 @@ namespace SYSALIN.Controls.Grid.Buttons
 			set
 			{
 				splitRect.Width = value;
+				splitRect.X = Width - splitRect.Width;
 				Invalidate();
 			}
 		}
@@ -309,6 +310,12 @@ namespace SYSALIN.Controls.Grid.Buttons
 				}
 
 				image = value;
+
+				// The grey copy is the button's own; it is replaced below, unless it is the new image.
+				if ( greyImage != null && greyImage != value )
+				{
+					greyImage.Dispose();
+				}
 
 				if ( image != null )
 				{
@@ -662,8 +669,12 @@ namespace SYSALIN.Controls.Grid.Buttons
 			} );
 
 			ia.SetColorMatrix( matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap );
-			g.DrawImage( greyImage, new Rectangle( 0, 0, image.Width, image.Height ), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, ia );
+			// The copy is cleared first, so the grey pixels replace the colour ones instead of being
+			// blended over them.
+			g.Clear( Color.Transparent );
+			g.DrawImage( image, new Rectangle( 0, 0, image.Width, image.Height ), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, ia );
 
+			ia.Dispose();
 			g.Dispose();
 		}
 

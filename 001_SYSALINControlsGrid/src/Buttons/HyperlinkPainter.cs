@@ -57,6 +57,8 @@ namespace SYSALIN.Controls.Grid.Buttons
 				textColor = linkDescription.LinkColorHover;
 			}
 
+			using ( format )
+			using ( font )
 			using ( SolidBrush sb = new SolidBrush( textColor ) )
 			{
 				// A box 1 px wide or less draws no text; any image has already been drawn.
@@ -114,6 +116,8 @@ namespace SYSALIN.Controls.Grid.Buttons
 				textColor = linkColorHover;
 			}
 
+			using ( format )
+			using ( linkFont )
 			using ( SolidBrush sb = new SolidBrush( textColor ) )
 			{
 				if ( bounds.Width <= 1 )

@@ -63,7 +63,7 @@ namespace SYSALIN.Controls.Grid.Cells
         }
 
         public BoolImageCell(bool value, Image trueImage, Image falseImage)
-            : this(value)
+            : this(value, false)
         {
             this.trueImage = trueImage;
             this.falseImage = falseImage;

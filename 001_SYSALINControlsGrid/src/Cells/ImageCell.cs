@@ -35,8 +35,11 @@ namespace SYSALIN.Controls.Grid.Cells
                 if (value is byte[])
                 {
                     using (MemoryStream stream = new MemoryStream((byte[])value))
+                    using (Image decoded = Image.FromStream(stream))
                     {
-                        Image img = Image.FromStream(stream);
+                        // A copy, since an image read from a stream needs that stream as long as
+                        // it lives.
+                        Image img = new Bitmap(decoded);
 
                         if (img != null)
                         {                            

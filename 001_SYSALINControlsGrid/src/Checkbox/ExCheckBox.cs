@@ -577,8 +577,9 @@ namespace SYSALIN.Controls.Grid.Checkbox
             /// <param name="e"></param>
             protected override void OnResize(EventArgs e)
             {
-                // base.OnResize is not called; because ResizeRedraw is set, the repaint still
-                // recalculates the layout.
+                // Raises Resize and, because ResizeRedraw is set, repaints with the new layout.
+                base.OnResize(e);
+
                 CalculateBounds();
             }
 
