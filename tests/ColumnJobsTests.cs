@@ -209,6 +209,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AddingAColumnAgainOrToAnotherGrid_MovesIt_RemovedColumnsMakeRoomForNewOnes()
+        {
+            TreeListColumn note = C(3);
+            Assert.Equal(3, grid.Columns.Add(note));
+            Assert.Equal("Name,Qty,City,Note", Order);
+            using (TestGrid other = new TestGrid())
+            {
+                other.Columns.Add(note);
+                Assert.Same(note, other.Columns[0]);
+            }
+            Assert.Equal("Name,Qty,City", Order);
+            grid.Columns.RemoveAt(2);
+            grid.Columns.Add(new TreeListColumn { Text = "Extra", Width = 100 });
+            grid.Repaint();
+            Assert.Equal("Name,Qty,Extra", Order);
+            Assert.Equal("Extra", grid.Columns.GetColumnByXCoord(250).Text);
+        }
+
+        [Fact]
         public void ExportToCSV_WritesQuotedHeadersABlankLineAndTheTopLevelRows()
         {
             C(3).Visible = false;

@@ -117,6 +117,7 @@ namespace Tests
                 return dark;
             };
             Assert.Equal(0, indicator());
+            R(1).Cells[0] = new TreeListCell("alpha");
             Point header = Mid(C("Name").Bounds);
             DownUp(header);
             Assert.Equal("alpha,bravo,charlie,delta", Names(grid.Rows));
@@ -143,6 +144,17 @@ namespace Tests
             grid.AutoSortWhenRowsAdded = autoSort;
             AddRow(grid.Rows, "aaa", "A", 0);
             Assert.Equal(order, Names(grid.Rows));
+        }
+
+        [Fact]
+        public void BeforeRowAdd_CancelsTheAdd_AlsoOfARowMadeForAnotherGrid()
+        {
+            int asked = 0;
+            grid.BeforeRowAdd += (s, e) => { asked++; e.Cancel = true; };
+            using (TestGrid other = new TestGrid())
+                Assert.Equal(-1, grid.Rows.Add(new TreeListRow(other)));
+            Assert.Equal(1, asked);
+            Assert.Equal("delta,alpha,charlie,bravo", Names(grid.Rows));
         }
 
         [Fact]

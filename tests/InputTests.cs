@@ -246,12 +246,33 @@ namespace Tests
         [Fact]
         public void ScrollIntoView_ScrollsToTheRowOffset_ThroughExpandedRowsAndGroups()
         {
+            grid.ScrollToLastRow();
+            int last = grid.VerticalScrollBar.Value;
+            TreeListRow child = R(1).Children[1];
+            R(1).Children.Remove(child);
+            R(1).Children.Add(child);
+            grid.ScrollToFirstRow();
+            grid.ScrollToLastRow();
+            Assert.Equal(last, grid.VerticalScrollBar.Value);
             grid.ExpandRow(R(1));
+            grid.Repaint();
+            TreeListRow moved = R(1);
+            grid.Rows.Remove(moved);
+            grid.Rows.Insert(1, moved);
             grid.Repaint();
             grid.ScrollIntoView(R(5));
             Assert.Equal(7 * 22, grid.VerticalScrollBar.Value);
             grid.ScrollIntoView(R(1).Children[1]);
             Assert.Equal(3 * 22, grid.VerticalScrollBar.Value);
+            R(1).Children[0].Children.Add(NewRow("r1.0.0", new TreeListCell()));
+            grid.ExpandRow(R(1).Children[0]);
+            grid.Repaint();
+            R(1).Children.Clear();
+            grid.ScrollToLastRow();
+            last = grid.VerticalScrollBar.Value;
+            grid.Repaint();
+            grid.ScrollToLastRow();
+            Assert.Equal(grid.VerticalScrollBar.Value, last);
             TreeListGroup first = grid.Groups.Add(new TreeListGroup(grid) { Value = 1 });
             first.IsExpanded = false;
             first.RowsArray = new[] { R(0), R(1) };
@@ -259,6 +280,9 @@ namespace Tests
             grid.Repaint();
             grid.ScrollIntoView(R(4));
             Assert.Equal(2 * 23 + 2 * 22, grid.VerticalScrollBar.Value);
+            grid.Groups.Clear();
+            grid.Groups.Add(new TreeListGroup(grid) { Value = 2 }).RowsArray = grid.Rows.Cast<TreeListRow>().ToArray();
+            Assert.Equal(new object[] { 2 }, grid.Groups.Cast<TreeListGroup>().Select(g => g.Value));
         }
     }
 }

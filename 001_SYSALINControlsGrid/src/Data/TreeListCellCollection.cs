@@ -100,5 +100,15 @@ namespace SYSALIN.Controls.Grid.Data
             }
             cell.ParentColumn = parentRow.TreeListView.Columns[index];
         }
+
+        /// <summary>
+        /// A cell set in place of another, through either indexer, is tied to the row and column
+        /// as an inserted cell is.
+        /// </summary>
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            base.OnSetComplete(index, oldValue, newValue);
+            OnInsertComplete(index, newValue);
+        }
     }
 }

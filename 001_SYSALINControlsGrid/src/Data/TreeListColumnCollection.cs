@@ -120,9 +120,9 @@ namespace SYSALIN.Controls.Grid.Data
 
         public int Add(TreeListColumn column)
         {
-            int index = this.Count;
-            
-            column.TreeListView = treeListView;
+            // Insert first takes the column out of the collection it is in, so a column already in
+            // this one is appended after the others that stay.
+            int index = List.Contains(column) ? this.Count - 1 : this.Count;
 
             Insert(index, column);
 
@@ -138,8 +138,8 @@ namespace SYSALIN.Controls.Grid.Data
             }
 
             // A column that is already attached to a view is first removed from that view's
-            // collection. Add sets TreeListView just before this, so the removal targets this
-            // collection and is skipped when the column is not in the list yet.
+            // collection, which may be this one or another view's. The removal is skipped when
+            // the column is not in that collection.
             if (column.TreeListView != null)
             {
                 column.TreeListView.Columns.Remove(column);
@@ -245,6 +245,16 @@ namespace SYSALIN.Controls.Grid.Data
             }
 
             List.Remove(column);
+        }
+
+        /// <summary>
+        /// Also reached through the inherited RemoveAt. The filter row's cell for the column,
+        /// added with it in Insert, goes with it, and the caches are rebuilt.
+        /// </summary>
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            base.OnRemoveComplete(index, value);
+            treeListView.FilterRow.Cells.RemoveAt(index);
             UpdateColumnCache();
         }
 

@@ -103,6 +103,20 @@ namespace SYSALIN.Controls.Grid.Data
             (value as TreeListGroup).ParentGroup = ParentGroup;
         }
 
+        // Groups taken out through the inherited Clear and RemoveAt leave the key map too, so a
+        // group with the same value can be added again.
+        protected override void OnClearComplete()
+        {
+            base.OnClearComplete();
+            this.groupKeys.Clear();
+        }
+
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            base.OnRemoveComplete(index, value);
+            this.groupKeys.Remove((value as TreeListGroup).Value);
+        }
+
         internal void ApplySort()
         {
             // ArrayList.Sort is not stable, so groups that compare equal may change order.

@@ -78,7 +78,7 @@ namespace SYSALIN.Controls.Grid.Data
         {
             RowCancelEventArgs args = new RowCancelEventArgs(row);
             // Listeners can veto the add, in which case -1 is returned and nothing is inserted.
-            row.TreeListView.OnBeforeRowAdd(args);
+            treeListView.OnBeforeRowAdd(args);
             if (args.Cancel)
                 return -1;   
 
@@ -163,9 +163,15 @@ namespace SYSALIN.Controls.Grid.Data
             {
                 if (row.Visible)
                 {
-                    // Visible rows' heights are subtracted from rowsHeight before the base clear,
-                    // while the rows can still be enumerated.
-                    treeListView.rowsHeight -= row.Height;
+                    // Heights are subtracted before the base clear, while the rows can still be
+                    // enumerated, as OnInsert added them: only under an expanded, visible parent.
+                    // The children of an expanded row leave the view with it, so theirs go too.
+                    if (parentRow == null || parentRow.IsExpanded && parentRow.Visible)
+                    {
+                        treeListView.rowsHeight -= row.Height;
+                        if (row.IsExpanded && row.HasChildren)
+                            row.Children.OnClear();
+                    }
                     row.IsSelected = false;
                 }
             }
@@ -223,13 +229,7 @@ namespace SYSALIN.Controls.Grid.Data
             if (args.Cancel)
                 return;
 
-            try
-            {
-                List.Remove(row);
-            }
-            catch (Exception)
-            {
-            }
+            List.Remove(row);
         }
 
         /// <summary>
@@ -249,13 +249,7 @@ namespace SYSALIN.Controls.Grid.Data
             if (args.Cancel)
                 return;
 
-            try
-            {                
-                List.RemoveAt(index);
-            }
-            catch (Exception)
-            {
-            }
+            List.RemoveAt(index);
         }
 
         #region Events
@@ -266,15 +260,15 @@ namespace SYSALIN.Controls.Grid.Data
             TreeListRow row = (TreeListRow)value;
             row.IsSelected = false;
 
-            // Children of an expanded row are cleared so their heights are taken out of rowsHeight
-            // as well.
-            if (row.IsExpanded && row.HasChildren)
+            // The height is subtracted as OnInsert added it: only under an expanded, visible
+            // parent. The children of an expanded row leave the view with it, so their heights go
+            // too and they are deselected; the row keeps them.
+            if (row.Visible && (parentRow == null || parentRow.IsExpanded && parentRow.Visible))
             {
-                row.Children.Clear();
-            }
-
-            if (row.Visible)
                 treeListView.rowsHeight -= row.Height;
+                if (row.IsExpanded && row.HasChildren)
+                    row.Children.OnClear();
+            }
 
             row.IsSelected = false;
         }
