@@ -25,6 +25,7 @@ namespace Tests
         private sealed class Combo : ExComboBox
         {
             public void Key(Keys key) { Message m = Message.Create(Handle, 0x100, (IntPtr)key, IntPtr.Zero); ProcessCmdKey(ref m, key); }
+            public void Recreate() { RecreateHandle(); }
         }
 
         private readonly Form form = new Form { ClientSize = new Size(400, 300) };
@@ -149,7 +150,7 @@ namespace Tests
         private Form DropDown { get { return list.FindForm(); } }
         private string Active { get { return Tree.SelectedElements.Count == 0 ? null : ((TreeListRow)Tree.SelectedElements[0]).Cells[0].Text; } }
 
-        private void ShowCombo()
+        private void ShowCombo(string text = null)
         {
             combo = new Combo { Location = new Point(20, 30), Width = 150 };
             list = new DropDownList();
@@ -164,6 +165,8 @@ namespace Tests
             }
             combo.SetDropDownControl(list);
             combo.ItemSelected += (s, e) => selected.Add(e.Selection.Text + "/" + combo.Text);
+            if (text != null)
+                combo.Text = text;
             Show(combo, new TextBox { Location = new Point(20, 200) });
         }
 
@@ -171,6 +174,8 @@ namespace Tests
         public void Combo_ButtonOpensUnderBox_KeysPickRow_EnterSelectsAndCloses()
         {
             ShowCombo();
+            // A recreated handle gets a new drop-down form with the same list in it.
+            combo.Recreate();
             ExButton button = combo.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<ExButton>().Single();
             Click(button, 5, 5);
             Assert.True(DropDown.Visible);
@@ -188,7 +193,9 @@ namespace Tests
         [Fact]
         public void Combo_Typing_OpensFilteredToMatch_EscapeCloses()
         {
-            ShowCombo();
+            // Text set before the handle exists shows nothing yet.
+            ShowCombo("Blue");
+            Assert.False(DropDown.Visible);
             combo.GetTextBox().Text = "Gr";
             Assert.True(DropDown.Visible);
             Assert.Equal("Green", Active);
@@ -225,9 +232,14 @@ namespace Tests
             combo.GetTextBox().Focus();
             combo.ShowDropDownForm();
             Assert.True(DropDown.Visible);
-            form.Controls.OfType<TextBox>().Single().Focus();
+            TextBox other = form.Controls.OfType<TextBox>().Single();
+            other.Focus();
             Application.DoEvents();
             Assert.False(DropDown.Visible);
+            // Text set by code while the drop-down stays closed leaves the focus where it is.
+            combo.ShowDropDownOnTextChange = false;
+            combo.Text = "Red";
+            Assert.True(other.Focused);
         }
 
         // ---- TileColorProvider, ExLabel ----

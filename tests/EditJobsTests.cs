@@ -107,14 +107,14 @@ namespace Tests
         {
             TreeListCell cell = AddColumn(typeof(TreeListDropDownEditor), 2, 1);
             grid.EditorInitialized += (s, e) => ((TreeListDropDownEditor)e.Controller.Host.Editor).InitDropDownList(
-                new List<KeyValuePair<string, object>> { new KeyValuePair<string, object>("Low", 1), new KeyValuePair<string, object>("Mid", 2), new KeyValuePair<string, object>("High", 3) });
+                new List<KeyValuePair<string, object>> { new KeyValuePair<string, object>("None", null), new KeyValuePair<string, object>("Low", 1), new KeyValuePair<string, object>("Mid", 2), new KeyValuePair<string, object>("High", 3) });
 
             Point inside = At(cell);
             grid.Down(inside);
             grid.DoubleClickAt(inside);
             TreeListDropDownEditor editor = Assert.IsType<TreeListDropDownEditor>(grid.GetCurrentEditor());
             Assert.Equal("Mid", editor.Text);
-            editor.SelectedIndex = 2;
+            editor.SelectedIndex = 3;
             grid.Down(At(grid.Rows[1].Cells[0]));
 
             Assert.False(grid.InEditMode);

@@ -243,7 +243,9 @@ namespace SYSALIN.Controls.Grid.DropDown
 
         public void ShowDropDownForm()
         {
-            if (IsDropDownOpened())
+            // Before the handle is created there is no drop-down form yet, and without a parent
+            // there is no place to show it under.
+            if (ddForm == null || Parent == null || IsDropDownOpened())
                 return;
             // Positions the form in screen coordinates just below this control, using the parent's
             // client origin plus this control's bounds.
@@ -276,10 +278,15 @@ namespace SYSALIN.Controls.Grid.DropDown
         {
             if (ddForm == null)
                 return;
+            // The list is taken out first, so closing does not dispose it with the form and a
+            // recreated handle can place it into a new one.
+            ddForm.Controls.Clear();
             // Closing disposes the form, so the reference is cleared; IsDropDownOpened and
             // HideDropDown treat null as closed.
             ddForm.Close();
             ddForm = null;
+            // The root window is subclassed again when the handle is created again.
+            parent.ReleaseHandle();
         }
 
         #region Visibility changes => Hide DropDown
@@ -351,6 +358,14 @@ namespace SYSALIN.Controls.Grid.DropDown
         {
             DestroyDropDown();
             base.OnHandleDestroyed(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The list outlives a destroyed handle, so it is disposed with the combo box itself.
+            if (disposing && dropDownList != null)
+                (dropDownList as Control).Dispose();
+            base.Dispose(disposing);
         }
 
         #endregion
@@ -447,13 +462,16 @@ namespace SYSALIN.Controls.Grid.DropDown
         {
             if (treeList.GlobalFilter == null)
                 return;
-            // Filters on the trimmed text, then resizes the form to fit the remaining rows up to
-            // DropDownHeight.
+            // Filters on the trimmed text, then resizes an open form to fit the remaining rows up to
+            // DropDownHeight; a closed one gets its height when it is shown.
             treeList.GlobalFilter.Value = Text.Trim();
             treeList.GlobalFilter.IsApplied = true;
             treeList.ApplyGlobalFilter();
-            ddForm.Height = treeList.GetHeightOrLimit(DropDownHeight);
-            SaveSetFocus();
+            if (IsDropDownOpened())
+            {
+                ddForm.Height = treeList.GetHeightOrLimit(DropDownHeight);
+                SaveSetFocus();
+            }
             treeList.Invalidate();
         }
 
@@ -494,7 +512,7 @@ namespace SYSALIN.Controls.Grid.DropDown
                 }
                 else if (keyData == Keys.Escape)
                     HideDropDown();
-                else if (keyData == Keys.Return)
+                else if (keyData == Keys.Return && IsDropDownOpened())
                 {
                     DropDownList ddl = GetDropDownList() as DropDownList;
                     // Assumes the list is a DropDownList; with another IDropDownList, ddl is null

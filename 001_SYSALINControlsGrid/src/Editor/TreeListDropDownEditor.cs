@@ -25,8 +25,7 @@ namespace SYSALIN.Controls.Grid.Editor
             }
             set
             {
-                // A value with no matching pair sets an empty text. A pair whose value is null
-                // throws when Equals is called on it.
+                // A value with no matching pair sets an empty text.
                 Text = FindTextByValue(value);
             }
         }
@@ -64,7 +63,7 @@ namespace SYSALIN.Controls.Grid.Editor
             }
             foreach (KeyValuePair<string, object> kvp in data)
             {
-                if (kvp.Value.Equals(value))
+                if (Equals(kvp.Value, value))
                 {
                     return kvp.Key;
                 }

@@ -243,8 +243,8 @@ namespace SYSALIN.Controls.Grid.Editor
                         {
                             x0 = x0 + cell.ParentRow.ParentGroup.Bounds.Left;
                             // In the first visible column of a grouped row, the host starts at the
-                            // group's left edge.
-                            controller.Host.Left = cell.ParentRow.ParentGroup.Bounds.Left;
+                            // group's left edge, past any tree indent.
+                            controller.Host.Left = x0;
                         }
 
                         // take care of imagelist

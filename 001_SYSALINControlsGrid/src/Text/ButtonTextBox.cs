@@ -163,11 +163,13 @@ namespace SYSALIN.Controls.Grid.Text
     }
 
     /// <summary>
-    /// Resets the width to 0 and the count to 0 so the next AddButton starts at the left edge
-    /// again.
+    /// Disposes the buttons, then resets the width to 0 and the count to 0 so the next AddButton
+    /// starts at the left edge again.
     /// </summary>
     public void RemoveButtons()
     {
+      for (int i = this.panButtons.Controls.Count - 1; i >= 0; i--)
+        this.panButtons.Controls[i].Dispose();
       this.panButtons.Controls.Clear();
       this.panButtons.Width = 0;
       this.buttonCount = 0;
