@@ -220,19 +220,21 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(false, "0:Name*,Qty*,City*|0:|0:Item 0,10,Oslo|0:Item 1,20,Bern|0:" + Long + ",30,Oslo|0:Item 3,40,Rome")]
-        [InlineData(true, "0:City*,Name*,Qty*|0:|0:Oslo*|1:,Item 0,10|1:," + Long + ",30|0:Bern*|1:,Item 1,20|0:Rome*|1:,Item 3,40")]
-        public void XLExport_WritesBoldHeadersRowsAndOutlinedGroups(bool grouped, string expected)
+        [InlineData(0, true, "0:Name*,Qty*,City*|0:|0:Item 0,10,Oslo|0:Item 1,20,Bern|0:" + Long + ",30,Oslo|0:Item 3,40,Rome")]
+        [InlineData(1, true, "0:City*,Name*,Qty*|0:|0:Oslo*|1:,Item 0,10|1:," + Long + ",30|0:Bern*|1:,Item 1,20|0:Rome*|1:,Item 3,40")]
+        [InlineData(2, true, "0:City*,Name*,Qty*|0:|0:Oslo*|1:,Item 0*|2:,,10|1:," + Long + "*|2:,,30|0:Bern*|1:,Item 1*|2:,,20|0:Rome*|1:,Item 3*|2:,,40")]
+        [InlineData(1, false, "0:City*,Name*,Qty*|0:|0:Oslo,Item 0,10|0:Bern,Item 1,20|0:Oslo," + Long + ",30|0:Rome,Item 3,40")]
+        public void XLExport_WritesBoldHeadersRowsAndOutlinedGroups(int groupings, bool createGroups, string expected)
         {
             C(3).Visible = false;
-            if (grouped)
+            if (groupings > 0)
             {
                 grid.TreeMode = false;
                 grid.ShowRowHeaders = false;
-                grid.GroupByColumns(new[] { C(2) });
+                grid.GroupByColumns(new[] { C(2), C(0) }.Take(groupings).ToList());
             }
             string path = Path.GetTempFileName();
-            new XLExport { OpenAfterExport = false }.ExportFile(grid, path, "Jobs");
+            new XLExport { OpenAfterExport = false, CreateGroups = createGroups }.ExportFile(grid, path, "Jobs");
             using (FileStream stream = File.OpenRead(path))
             {
                 HSSFWorkbook book = new HSSFWorkbook(stream);

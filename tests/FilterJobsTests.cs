@@ -128,6 +128,11 @@ namespace Tests
             form.Controls.Add(global);
             ShowTree();
             FilterTextBox box = global.GetTextBox();
+            // A partial repaint draws the border along the control's edges, not around the repainted part.
+            Bitmap whole = TestGrid.Shot(global), part = TestGrid.Shot(global);
+            using (Graphics g = Graphics.FromImage(part))
+                typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(global, new object[] { new PaintEventArgs(g, new Rectangle(150, 2, 100, 5)) });
+            Assert.Equal(whole.GetPixel(150, 4), part.GetPixel(150, 4));
 
             box.GetTextBox().Text = "ject 3";
             Application.DoEvents();
@@ -153,18 +158,23 @@ namespace Tests
         [InlineData(EnFiltermode.Filter, "Project 1,Project 3", false)]
         [InlineData(EnFiltermode.Trace, "Project 1,Project 2,Project 3,Project 4", true)]
         [InlineData(EnFiltermode.FilterAndTrace, "Project 1,Project 3", true)]
-        public void GlobalFilterMode_HidesRowsOrMarksTheMatchedText(EnFiltermode mode, string shown, bool marked)
+        public void GlobalAndColumnFilterMode_HidesRowsOrMarksTheMatchedText(EnFiltermode mode, string shown, bool marked)
         {
             ShowTree();
-            FilterBase filter = grid.GlobalFilter;
-            filter.FilterMode = mode;
-            filter.TraceSettings.BackColor1 = filter.TraceSettings.BackColor2 = Color.FromArgb(255, 0, 255);
-            filter.Value = "red";
-            filter.IsApplied = true;
-            grid.ApplyGlobalFilter();
+            foreach (FilterBase filter in new FilterBase[] { grid.GlobalFilter, note.Filter })
+            {
+                grid.GlobalFilter.IsApplied = false;
+                grid.ResetFilters(grid.Rows);
+                filter.FilterMode = mode;
+                filter.TraceSettings.BackColor1 = filter.TraceSettings.BackColor2 = Color.FromArgb(255, 0, 255);
+                filter.Value = "red";
+                filter.IsApplied = true;
+                grid.ApplyGlobalFilter();
+                grid.ApplyColumnFilters(grid.Rows);
 
-            Assert.Equal(shown, Shown);
-            Assert.Equal(marked, Has(TestGrid.Shot(grid), new Rectangle(280, 0, 200, grid.Height), Color.FromArgb(255, 0, 255)));
+                Assert.Equal(shown, Shown);
+                Assert.Equal(marked, Has(TestGrid.Shot(grid), new Rectangle(280, 0, 200, grid.Height), Color.FromArgb(255, 0, 255)));
+            }
         }
 
         [Fact]

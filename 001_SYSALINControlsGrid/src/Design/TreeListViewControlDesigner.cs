@@ -78,6 +78,20 @@ namespace SYSALIN.Controls.Grid.Design
         }
 
         /// <summary>
+        /// Unsubscribes from the component change service, which outlives the designer.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                IComponentChangeService ccs = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+                if (ccs != null)
+                    ccs.ComponentRemoving -= new ComponentEventHandler(ccs_ComponentRemoving);
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// Occurs when a control is removed from collection
         /// </summary>
         /// <param name="sender">object</param>

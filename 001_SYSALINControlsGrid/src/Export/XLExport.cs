@@ -122,10 +122,9 @@ namespace SYSALIN.Controls.Grid.Export
             int indexColumn = 0;
             foreach (TreeListColumn column in columns)
             {
-                // Only visible columns count, so the index lines up with the cells written, which
-                // skip hidden columns. Grouped visible columns still advance the index, so the
-                // counts can differ from the written cells.
-                if(column.Visible)
+                // Visible and grouping columns count, so the index lines up with the cells written,
+                // which skip hidden columns but hold every grouping column.
+                if(column.Visible || column.Grouped)
                     sheet.AutoSizeColumn(indexColumn++);
             }
         }
@@ -215,11 +214,7 @@ namespace SYSALIN.Controls.Grid.Export
 
             int vizibleChildsCounter = 0;
             GetVisibleChildCount(group.Rows, ref vizibleChildsCounter);
-            // The range starts at the first row after the caption and counts only the group's own
-            // visible rows, not those of child groups. For example, with the caption at row 2 and
-            // 3 visible rows, rows 3 to 5 are outlined. With 0 rows the range ends before it
-            // starts.
-            groupRowRangeList.Add(new RowRange(indexRow, indexRow + vizibleChildsCounter - 1));
+            int firstRowIndex = indexRow;
             if(group.Children.Count > 0)
             {
                 foreach (TreeListGroup childGroup in group.Children)
@@ -227,6 +222,11 @@ namespace SYSALIN.Controls.Grid.Export
                     AddGroup(sheet, ref indexRow, childGroup, groupRowRangeList, treeView);
                 }
             }
+            // The range starts at the first row after the caption and ends at the last of the
+            // group's own visible rows, which follow the rows of its child groups. For example,
+            // with the caption at row 2, no child groups and 3 visible rows, rows 3 to 5 are
+            // outlined. With no rows at all the range ends before it starts.
+            groupRowRangeList.Add(new RowRange(firstRowIndex, indexRow + vizibleChildsCounter - 1));
             foreach (TreeListRow row in group.Rows)
             {
                 if (row.Visible)
@@ -245,8 +245,19 @@ namespace SYSALIN.Controls.Grid.Export
             if(treeView.GroupingColumns != null)
             {
                 // Data cells start to the right of the grouping columns, lining up with the header
-                // row.
+                // row. Rows written flat carry their grouping values there, as no group caption
+                // shows them.
                 columnCount = treeView.GroupingColumns.Count;
+                if (!(treeView.Groups.Count > 0 && CreateGroups))
+                {
+                    for (int i = 0; i < columnCount; i++)
+                    {
+                        ICell cell = excelRow.CreateCell(i);
+                        object cellValue = row.GetCell(treeView.GroupingColumns[i].Index).Value;
+                        cell.SetCellValue(cellValue == null ? string.Empty : cellValue.ToString());
+                        cell.CellStyle = normalStyle;
+                    }
+                }
             }
 
             foreach (TreeListColumn column in treeView.Columns.SortedColumns)

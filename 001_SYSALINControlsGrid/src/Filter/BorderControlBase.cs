@@ -71,10 +71,9 @@ namespace SYSALIN.Controls.Grid.Filter
         /// </summary>
         protected override void OnPaint(PaintEventArgs pe)
         {
-            // The border is drawn into the clip rectangle, so a partial repaint draws it around
-            // the invalidated area only; OnResize invalidates the whole control so the full
-            // outline is redrawn after a size change.
-            ControlPaint.DrawBorder(pe.Graphics, pe.ClipRectangle, 
+            // The border follows the control's outline, also on a partial repaint; OnResize
+            // invalidates the whole control so the full outline is redrawn after a size change.
+            ControlPaint.DrawBorder(pe.Graphics, ClientRectangle, 
                 borderColorLeft, 1, ButtonBorderStyle.Solid,
                 borderColorTop, 1, ButtonBorderStyle.Solid,
                 borderColorRight, 1, ButtonBorderStyle.Solid,

@@ -57,6 +57,10 @@ namespace SYSALIN.Controls.Grid.Filter
                 if (row.Visible == false)
                     continue;
 
+                // In pure trace mode rows stay visible and matches are only highlighted.
+                if (FilterMode == EnFiltermode.Trace)
+                    continue;
+
                 if (Evaluate( row.GetCell( column ) ) == false)
                     row.Visible = false;
             }

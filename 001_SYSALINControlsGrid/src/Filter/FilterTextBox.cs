@@ -224,6 +224,7 @@ namespace SYSALIN.Controls.Grid.Filter
             {
                 // Writing Text raises TextChanged, which may start the timer or set the state.
                 textBox.Text = value;
+                UpdateForeColor();
             }
         }
 
@@ -448,7 +449,7 @@ namespace SYSALIN.Controls.Grid.Filter
         protected override void OnPaint(PaintEventArgs pe)
         {
             // draw rectangular outer line as a boundary of the control
-            ControlPaint.DrawBorder( pe.Graphics, pe.ClipRectangle,
+            ControlPaint.DrawBorder( pe.Graphics, ClientRectangle,
                 BorderColor, 1, ButtonBorderStyle.Solid,
                 BorderColor, 1, ButtonBorderStyle.Solid,
                 BorderColor, 1, ButtonBorderStyle.Solid,
@@ -530,6 +531,8 @@ namespace SYSALIN.Controls.Grid.Filter
             {
                 components.Dispose();
             }
+            if (disposing)
+                timer.Dispose();
             base.Dispose( disposing );
         }
 

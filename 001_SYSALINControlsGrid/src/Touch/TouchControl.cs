@@ -180,9 +180,13 @@ namespace SYSALIN.Controls.Grid.Touch
           // state still describes the previous message.
           OnGestureInput(this, args);
           this.gestureHandler.StoreLastValues(args);
-          // A result of 1 is set only when a gesture was produced; otherwise m.Result keeps its
-          // incoming value.
+          // A result of 1 is set only when a gesture was produced; otherwise the message goes
+          // to the default processing, which also closes the gesture info handle.
           m.Result = (IntPtr)1;
+        }
+        else
+        {
+          base.DefWndProc(ref m);
         }
       }
       else
