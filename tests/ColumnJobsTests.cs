@@ -213,9 +213,10 @@ namespace Tests
         {
             C(3).Visible = false;
             grid.Rows[0].Children.Add(new TreeListRow(grid) { Cells = { new TreeListCell("child"), new TreeListCell(0), new TreeListCell("x"), new TreeListCell("") } });
+            grid.Rows.Add(new TreeListRow(grid) { Cells = { new TreeListCell("Short row") } });
             string path = Path.GetTempFileName();
             grid.ExportToCSV(path);
-            Assert.Equal(new[] { "\"Name\",\"Qty\",\"City\"", "", "\"Item 0\",\"10\",\"Oslo\"", "\"Item 1\",\"20\",\"Bern\"", "\"" + Long + "\",\"30\",\"Oslo\"", "\"Item 3\",\"40\",\"Rome\"" }, File.ReadAllLines(path));
+            Assert.Equal(new[] { "\"Name\",\"Qty\",\"City\"", "", "\"Item 0\",\"10\",\"Oslo\"", "\"Item 1\",\"20\",\"Bern\"", "\"" + Long + "\",\"30\",\"Oslo\"", "\"Item 3\",\"40\",\"Rome\"", "\"Short row\",\"\",\"\"" }, File.ReadAllLines(path));
             File.Delete(path);
         }
 

@@ -157,8 +157,20 @@ namespace Tests
             grid.Key(Keys.Return);
 
             Assert.Equal(expected, column == 0 ? (object)list[1].Name : list[1].Level);
-            Assert.Equal("after " + typed + (cancel ? " cancelled" : ""), log.Last());
+            Assert.Equal("after " + typed + (expected.ToString() == typed ? "" : " cancelled"), log.Last());
             Assert.False(grid.InEditMode);
+        }
+
+        [Fact]
+        public void RefreshFromDatasource_ReadsTheUpdatedObjects_PastUnboundRows()
+        {
+            BindingList<Item> list = Items("a", "b");
+            grid.DataSource = list;
+            grid.Rows.Insert(0, new TreeListRow(grid) { Cells = { new TreeListCell("unbound") } });
+            list[1].Name = "b2";
+            grid.RefreshFromDatasource(new object[] { list[1] });
+
+            Assert.Equal("unbound,a,b2", Names);
         }
 
         [Fact]

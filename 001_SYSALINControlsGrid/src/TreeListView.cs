@@ -933,8 +933,8 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			{
 				// With a bound source, the new value is written to the bound item through its
 				// property descriptor and the edit is committed, unless the change was cancelled;
-				// the filter row has no bound item. Any exception cancels the current edit instead.
-				// AfterCellValueChange is raised either way.
+				// the filter row has no bound item. Any exception cancels the current edit instead
+				// and marks the change cancelled. AfterCellValueChange is raised either way.
 				if (DataSource != null && !e.Cancel && !(e.Cell.ParentRow is TreeListFilterRow))
 				{
 					object boundItem = dataBindingMgr.CurrencyManager.List[e.Cell.ParentRow.BoundIndex.Value];
@@ -949,6 +949,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 					catch
 					{
 						dataBindingMgr.CurrencyManager.CancelCurrentEdit();
+						e.Cancel = true;
 					}
 				}
 				if (AfterCellValueChange != null)
@@ -2455,14 +2456,14 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				if (string.IsNullOrEmpty(row.RowHeaderText)) return;
 
 				RectangleF rectangle = RectangleF.FromLTRB(bounds.Left, bounds.Top, bounds.Right, bounds.Bottom);
-				g.DrawString(row.RowHeaderText, Font, textBrush, rectangle,
-										   new StringFormat
+				using (StringFormat format = new StringFormat
 											   {
 												   FormatFlags = StringFormatFlags.NoWrap,
 												   Trimming = StringTrimming.Character,
 												   Alignment = StringAlignment.Center,
 												   LineAlignment = StringAlignment.Center
-											   });
+											   })
+					g.DrawString(row.RowHeaderText, Font, textBrush, rectangle, format);
 			}
 
 			private void PaintRowHeader(Graphics g, TreeListRow row, Rectangle bounds)
@@ -2620,7 +2621,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				add = (int)Math.Floor((targetWidth - startWidth) / (double)columnCount);
 			foreach (TreeListColumn tlc in columns)
 			{
-				if (tlc.Visible &&  tlc.AllowResize)
+				if (tlc.Visible &&  tlc.AllowResize && !tlc.Grouped)
 				{
 					tlc.SetWidth(tlc.Width + add);
 				}
@@ -3018,7 +3019,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			foreach (TreeListRow row in Rows)
 			{
 				// Only the first row whose bound object equals the given object is updated.
-				if (row.GetBoundObject<object>().Equals(updatedObject))
+				if (object.Equals(row.GetBoundObject<object>(), updatedObject))
 				{
 					UpdateRowFromDatasource(row);
 					break;
@@ -3108,7 +3109,9 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 
 					for (int i = 0; i < visCols.Count; i++)
 					{
-						headerLine += (string.IsNullOrEmpty(headerLine) ? string.Empty : ",") + "\"" + row.Cells[visCols[i].Index].Value.ToString() + "\"";
+						// A row without a cell in a column gets an empty field there.
+						TreeListCell cell = row.Cells[visCols[i].Index];
+						headerLine += (string.IsNullOrEmpty(headerLine) ? string.Empty : ",") + "\"" + (cell == null ? null : cell.Value) + "\"";
 					}
 
 					sw.WriteLine(headerLine);
@@ -3252,7 +3255,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			{
 				if (column.Visible && column.HasColumnFilter && column.Filter.IsApplied)
 				{
-					column.Filter.Apply(Rows, column);
+					column.Filter.Apply(rows, column);
 				}
 			}
 		}
@@ -3268,6 +3271,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				return;
 
 			widthSetting = true;
+			dblClickTimer.Tick -= DblClickTimer_Tick;
 			dblClickTimer.Tick += DblClickTimer_Tick;
 			dblClickTimer.Interval = 20;
 			dblClickTimer.Start();
@@ -3989,9 +3993,9 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 						c.Dispose();
 					columnFilterControl = null;
 					filterHost.Visible = false;
+					SetStyle(ControlStyles.Selectable, true);
+					Focus();
 				}
-				SetStyle(ControlStyles.Selectable, true);
-				Focus();
 			}
 			#endregion
 	}

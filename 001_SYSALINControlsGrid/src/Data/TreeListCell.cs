@@ -399,7 +399,10 @@ namespace SYSALIN.Controls.Grid.Data
 
 				// Too narrow to draw text; the filter highlight above may already be painted.
 				if (textBounds.Width <= 1)
+				{
+					stringFormat.Dispose();
 					return;
+				}
 					
 				g.DrawString(
 					this.Text,
@@ -434,6 +437,7 @@ namespace SYSALIN.Controls.Grid.Data
 				TextRenderer.DrawText(g, this.Text, TreeListView.Font, rectangle, textBrush.Color, flags);
 				#endregion
 			}
+			stringFormat.Dispose();
 
 			
 		}

@@ -800,16 +800,18 @@ namespace SYSALIN.Controls.Grid.Data
             {
                 RectangleF stringBounds = RectangleF.FromLTRB(left,
                     bounds.Top, right, bounds.Bottom);
-                StringFormat format = CreateStringFormat();
-                // Nothing legible fits in a rectangle 1 px wide or less.
-                if (stringBounds.Width <= 1)
-                    return;
-                g.DrawString(
-                    this.Text,
-                    this.TreeListView.FontColumnHeader,
-                    textBrush,
-                    stringBounds,
-                    format);
+                using (StringFormat format = CreateStringFormat())
+                {
+                    // Nothing legible fits in a rectangle 1 px wide or less.
+                    if (stringBounds.Width <= 1)
+                        return;
+                    g.DrawString(
+                        this.Text,
+                        this.TreeListView.FontColumnHeader,
+                        textBrush,
+                        stringBounds,
+                        format);
+                }
             }
             else
             {
