@@ -77,7 +77,8 @@ namespace SYSALIN.Controls.Grid.Editor
                     if (cell.ParentRow.ParentGroup != null && (cell.ParentColumn.VisibleIndex == 0))
                     {
                         indentation += cell.ParentRow.ParentGroup.Bounds.Left;
-                        this.controller.Host.Left = cell.ParentRow.ParentGroup.Bounds.Left;
+                        // Starts at the group's left edge, past any tree indent.
+                        this.controller.Host.Left = indentation;
                     }
                     if (cell.CellImage != null)
                     {
