@@ -68,7 +68,7 @@ namespace SYSALIN.Controls.Grid
 				private int wheelDelta = WHEEL_DELTA;
 				private bool showFocusRectangle = true;
 				private int alphaBackColor = 255;
-				private Color backColor = Color.White;
+				private Color backColorContent = Color.White;
 				private readonly Timer dblClickTimer = new Timer();
 				private ScrollBars scrollBars;
 				private RenderContext renderContext;
@@ -111,7 +111,7 @@ namespace SYSALIN.Controls.Grid
 				private bool widthSetting;
 				private IList<TreeListColumn> groupingColumns;
 				private bool showGroupByBox;
-				private Font _fontColomHeader;
+				private Font fontColumnHeader;
 				private Color selectionBackColor;
 				private Color selectionForeColor;
 				private bool multiSelect = true;
@@ -152,7 +152,7 @@ namespace SYSALIN.Controls.Grid
 				private Image busyWaitImage = Properties.Resources.BusyWait;
 				private string busyWaitText = "Loading data...";
 				private int groupHeight = 23;
-				private int index;
+				private int selectionIndex;
 				private int lastY;
 				private int altIndex;
 				private ContextMenuStrip customizeGridMenu;
@@ -177,7 +177,7 @@ namespace SYSALIN.Controls.Grid
 			inFilterMode = false;
 			rowHeadersWidth = DEFAULT_ROW_HEIGHT;
 			columnHeadersHeight = 23;
-			rowHeight = 22;
+			rowHeight = DEFAULT_ROW_HEIGHT;
 			Font = new Font(SystemFonts.MessageBoxFont.FontFamily, 8.25f);
 			FontColumnHeader = Font;
 			BackColor = Color.White;
@@ -322,7 +322,7 @@ namespace SYSALIN.Controls.Grid
 			[Category("Appearance"), Description("Gets or sets whether to use hottracking for rows when row-selection is used"), DefaultValue(false)]
 			public bool HotTracking { get { return hotTracking; } set { if (hotTracking == value) return; hotTracking = value; Invalidate(); } }
 			[Category("Appearance"), Description("Gets or sets the backcolor for the grid's content")]
-			public Color BackColorContent { get { return backColor; } set { backColor = value; Invalidate(); } }
+			public Color BackColorContent { get { return backColorContent; } set { backColorContent = value; Invalidate(); } }
 			[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 			public override Color BackColor { get { return base.BackColor; } set { base.BackColor = Color.Transparent; } } //The real back color for the control is always Transparent.
 			[Description("Gets or sets whether to show the focus-rectangle for active rows or cells"), Category("Appearance"), DefaultValue(true)]
@@ -394,11 +394,11 @@ namespace SYSALIN.Controls.Grid
 			[Category(DESIGNER_CATEGORY)]
 			public Font FontColumnHeader
 			{
-				get { return _fontColomHeader; }
+				get { return fontColumnHeader; }
 				set
 				{
-					if (_fontColomHeader == value) return;
-					_fontColomHeader = value;
+					if (fontColumnHeader == value) return;
+					fontColumnHeader = value;
 					Invalidate();
 				}
 			}
@@ -704,7 +704,7 @@ namespace SYSALIN.Controls.Grid
 			public TreeListRow HoveredRowHeader 
 				{ get { return hoveredRowHeader; } set { if (hoveredRowHeader == value) return; if (value == null) { if (hoveredRowHeader != null) hoveredRowHeader.IsHeaderHovered = false; hoveredRowHeader = null; } else { hoveredRowHeader = value; hoveredRowHeader.IsHeaderHovered = true; } ;} }
 			[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-			public TreeListRow ActiveRow { get { return ActiveElement as TreeListRow == null ? null : ActiveElement as TreeListRow; } }
+			public TreeListRow ActiveRow { get { return ActiveElement as TreeListRow; } }
 			[Category("Appearance"), Description("Gets or sets the Image for the budywait-indicator")]
 			public Image BusyWaitImage { get { return busyWaitImage ?? (busyWaitImage = Properties.Resources.BusyWait); } set { if (busyWaitImage == value) return; busyWaitImage = value; if (!paintingBusyWait) return; StopBusyWait(); StartBusyWait(); } }
 			[Category("Appearance"), Description("Gets or sets the Text for the busywait indicator")]
@@ -990,15 +990,14 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 						TreeListColumn tlc = mouseDownHitTestData.Element as TreeListColumn;
 						if (tlc != null)
 						{
-							Rectangle rect = tlc.ResizeBounds;
-							if (rect.Contains(e.X, e.Y))
+							if (tlc.ResizeBounds.Contains(e.X, e.Y))
 								SetMatchingWidthForColumn(tlc);
 						}
 					}
 					if (mouseDownHitTestData.ElementType == TreeListElementType.Row)
 					{
-						TreeListRow ttr = mouseDownHitTestData.Element as TreeListRow;
-						if (ttr != null && !ttr.ExpansionBounds.Contains(e.X, e.Y))
+						TreeListRow row = mouseDownHitTestData.Element as TreeListRow;
+						if (row != null && !row.ExpansionBounds.Contains(e.X, e.Y))
 							BeginEdit(true);
 					}
 				}
@@ -1516,8 +1515,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 							// The right resize zone resizes this column. The left zone
 							// (ResizeBounds2) resizes the previous visible column. The filter
 							// glyph opens the popup. Anywhere else starts a column drag.
-							Rectangle rectangle = tlc.ResizeBounds;
-							if (rectangle.Contains(mousePressPoint))
+							if (tlc.ResizeBounds.Contains(mousePressPoint))
 							{
 								if (tlc.AllowResize)
 								{
@@ -1528,10 +1526,10 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 							}
 							else if (tlc.ResizeBounds2.Contains(mousePressPoint))
 							{
-								TreeListColumn tlc2 = tlc.GetPrevVisibleColumn();
-								if (tlc2 != null && tlc2.AllowResize)
+								TreeListColumn previousColumn = tlc.GetPrevVisibleColumn();
+								if (previousColumn != null && previousColumn.AllowResize)
 								{
-									resizeHandler.CurrentResizeColumn = tlc2;
+									resizeHandler.CurrentResizeColumn = previousColumn;
 
 									Cursor = Cursors.VSplit;
 								}
@@ -1631,18 +1629,18 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			/// skipped while the cursor shows a resize shape, so a click on a header edge never
 			/// sorts.
 			/// </summary>
-			private void SortByColumn(TreeListColumn sortColumn)
+			private void SortByColumn(TreeListColumn column)
 			{
 				if (!DesignMode && AllowSort && !widthSetting && !inFilterMode && !columnMoving && resizeHandler.CurrentResizeColumn == null && Cursor == Cursors.Default)
 				{
 					// The direction toggles only when clicking the current sort column or an
 					// unsorted column. Any other column keeps the direction it already has.
-					if (sortColumn != null && (sortColumn == SortColumn || sortColumn.SortDirection == SortOrder.None))
+					if (column != null && (column == SortColumn || column.SortDirection == SortOrder.None))
 					{
-						sortColumn.ToggleSortDirection();
+						column.ToggleSortDirection();
 					}
-					if (sortColumn != null)
-						SortColumn = sortColumn;
+					if (column != null)
+						SortColumn = column;
 				}
 			}
 
@@ -1884,8 +1882,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 					Rectangle cellRect = col.Bounds;
 					if (!cellRect.IsEmpty && !col.Grouped && col.Visible)
 					{
-						List<SummarizerBase> summarizers = this.summarizers.GetSummarizers(col);
-						Renderer.PaintSummaryRowColumn(gc, col, summarizers, new Rectangle
+						Renderer.PaintSummaryRowColumn(gc, col, summarizers.GetSummarizers(col), new Rectangle
 							{
 								Y = renderContext.SummaryRow.Y, 
 								Height = renderContext.SummaryRow.Height, 
@@ -1947,28 +1944,28 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 					Graphics g = e.Graphics;
 					Rectangle clip = e.ClipRectangle;
 
-					Rectangle gridWidth = renderContext.Data;
-					Rectangle glRect = renderContext.Data;
+					Rectangle gridBounds = renderContext.Data;
+					Rectangle rowsClip = renderContext.Data;
 
 					if (renderContext.RowHeadersVisible)
 					{
-						gridWidth = Rectangle.Union(gridWidth, renderContext.RowHeaders);
-						glRect = Rectangle.Union(gridWidth, renderContext.RowHeaders);
+						gridBounds = Rectangle.Union(gridBounds, renderContext.RowHeaders);
+						rowsClip = Rectangle.Union(gridBounds, renderContext.RowHeaders);
 					}
-					if (renderContext.ColumnHeadersVisible) gridWidth = Rectangle.Union(gridWidth, renderContext.ColumnHeaders);
-					if (ShowGroupBox) gridWidth = Rectangle.Union(gridWidth, renderContext.GroupBox);
+					if (renderContext.ColumnHeadersVisible) gridBounds = Rectangle.Union(gridBounds, renderContext.ColumnHeaders);
+					if (ShowGroupBox) gridBounds = Rectangle.Union(gridBounds, renderContext.GroupBox);
 
-					if (clip.IntersectsWith(gridWidth))
+					if (clip.IntersectsWith(gridBounds))
 					{
 						using (Region old = g.Clip)
 						{
-							g.SetClip(gridWidth);
-							PaintBackground(g, clip, gridWidth);
+							g.SetClip(gridBounds);
+							PaintBackground(g, clip, gridBounds);
 							PaintGroupBox(g, renderContext.GroupBox);
 
 							if (renderContext.ColumnHeadersVisible)
 							{
-								PaintColumnHeaders(g, gridWidth);
+								PaintColumnHeaders(g, gridBounds);
 							}
 							else
 							{
@@ -1981,10 +1978,10 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 							PaintFilterRow(g);
 							// Rows are clipped one pixel below the top of the data area, so they
 							// do not draw over the header's bottom line.
-							glRect.Y += 1;
-							g.SetClip(glRect);
+							rowsClip.Y += 1;
+							g.SetClip(rowsClip);
 							PaintRows(g);
-							g.SetClip(gridWidth);
+							g.SetClip(gridBounds);
 							if (renderContext.ColumnHeadersVisible && renderContext.RowHeadersVisible)
 							{
 								Renderer.PaintRowColumnHeaderBackGround(g, renderContext.RowColumnHeader);
@@ -2003,8 +2000,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 
 							if (vertScrollBar.Visible && horizScrollBar.Visible)
 							{
-								Rectangle r1 = ClientRectangle;
-								Rectangle gap = new Rectangle(r1.Width - SCROLLBAR_SIZE - 1, ClientRectangle.Bottom - SCROLLBAR_SIZE - 1, SCROLLBAR_SIZE, SCROLLBAR_SIZE);
+								Rectangle gap = new Rectangle(ClientRectangle.Width - SCROLLBAR_SIZE - 1, ClientRectangle.Bottom - SCROLLBAR_SIZE - 1, SCROLLBAR_SIZE, SCROLLBAR_SIZE);
 								Renderer.PaintScrollBarGap(g, gap);
 							}
 						}
@@ -2167,11 +2163,11 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		{
 			if (ShowFilterRow)
 			{
-				Rectangle ri = renderContext.FilterRow;
-				g.SetClip(ri);
+				Rectangle filterRowBounds = renderContext.FilterRow;
+				g.SetClip(filterRowBounds);
 				// The 27px filter-row band holds a 22px row plus the 5px separator line drawn at
 				// its bottom.
-				Rectangle rectangle = new Rectangle(ri.X, ri.Y, ri.Width, DEFAULT_ROW_HEIGHT);
+				Rectangle rectangle = new Rectangle(filterRowBounds.X, filterRowBounds.Y, filterRowBounds.Width, DEFAULT_ROW_HEIGHT);
 
 				filterRow.PositionY = 0;
 				filterRow.Bounds = rectangle;
@@ -2209,7 +2205,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		/// </summary>
 		private void PaintRows(Graphics graphics)
 		{
-			index = 0;
+			selectionIndex = 0;
 			lastY = 0;
 			altIndex = 0;
 			firstRowIndex = -1;
@@ -2243,24 +2239,24 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		/// Groups the rows by the first of groupCols into groups, and the rows of each group by the
 		/// rest of groupCols into its Children. Only the groups of the last column hold rows.
 		/// </summary>
-		static TreeListGroupCollection SuperFastAssignRowsToGroups(TreeListView t, TreeListGroupCollection groups, IList<TreeListRow> rows,IList<TreeListColumn> groupCols)
+		static TreeListGroupCollection SuperFastAssignRowsToGroups(TreeListView grid, TreeListGroupCollection groups, IList<TreeListRow> rows,IList<TreeListColumn> groupCols)
 		{
 			// The grouping key is the cell value at the column's Index, so rows with equal values
 			// share a group at that level.
-			foreach (var go in rows.GroupBy(r => r.Cells[groupCols[0].Index].Value))
+			foreach (var rowGroup in rows.GroupBy(r => r.Cells[groupCols[0].Index].Value))
 			{
-				var group = new TreeListGroup(t) { Value = go.Key, Level = t.groupingColumns.Count - groupCols.Count, Column = groupCols[0] };
+				var group = new TreeListGroup(grid) { Value = rowGroup.Key, Level = grid.groupingColumns.Count - groupCols.Count, Column = groupCols[0] };
 				if (groupCols.Count > 1)
-					SuperFastAssignRowsToGroups(t, group.Children, go.ToList(), groupCols.Skip(1).ToList());
+					SuperFastAssignRowsToGroups(grid, group.Children, rowGroup.ToList(), groupCols.Skip(1).ToList());
 				else
 				{
-					group.RowsArray = go.ToArray();
+					group.RowsArray = rowGroup.ToArray();
 					//link up rows with groups
-					foreach (TreeListRow row in go)
+					foreach (TreeListRow row in rowGroup)
 						row.ParentGroup = group;
 				}
 				//display the row count "(123)" next to the group value
-				if (t.ShowRowCountInGroupHeaders && group.Count > 0)
+				if (grid.ShowRowCountInGroupHeaders && group.Count > 0)
 					group.Value = string.Format("{0} ({1})", group.Value, group.Count);
 				groups.Add(group);
 			}
@@ -2292,7 +2288,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		/// </summary>
 		private void PaintRowsAndGroups(Graphics g, TreeListGroupCollection groups)
 		{
-			int visibleGridData = renderContext.Data.Height + renderContext.Data.Y;
+			int dataBottom = renderContext.Data.Height + renderContext.Data.Y;
 			foreach (TreeListGroup group in groups)
 			{
 
@@ -2321,7 +2317,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				// 23px header (Y + 11 - 5).
 				rectExpandButton.Y += rect.Y + rect.Height / 2 - 5;
 				group.ExpansionBounds = rectExpandButton;
-				if (rect.Y + rect.Height > 0 && rect.Y < visibleGridData)
+				if (rect.Y + rect.Height > 0 && rect.Y < dataBottom)
 				{
 					Renderer.PaintGroup(g, group, group.Bounds);
 					Renderer.PaintGroupExpansionIndicator(g, group, rectExpandButton, group.IsExpanded);
@@ -2347,8 +2343,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		}
 		private int GetRowDetailsExpansionHeight(TreeListRow row)
 		{
-			var height = row.DetailsExpansionBounds.Height;
-			return height;
+			return row.DetailsExpansionBounds.Height;
 		}
 			
 		/// <summary>
@@ -2358,13 +2353,13 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		/// </summary>
 		private void PaintRowsRecursive(Graphics g, TreeListRowCollection rows)
 			{
-			int visibleGridData = renderContext.Data.Height + renderContext.Data.Y;
+			int dataBottom = renderContext.Data.Height + renderContext.Data.Y;
 				foreach (TreeListRow row in rows)
 				{
 					OnBeforeRowDisplay(row);
 					bool display = DisplayRow(row);
-					row.SelectionIndex = index;
-					index++;
+					row.SelectionIndex = selectionIndex;
+					selectionIndex++;
 					if (display)
 					{
 						if (firstRowIndex == -1)
@@ -2398,8 +2393,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 						rect.X = renderContext.Data.X;
 						if (row.ParentGroup != null && !rightToLeft)
 						{
-							Rectangle rectRowGroup = row.ParentGroup.Bounds;
-							rect.X = Math.Max(rectRowGroup.X, 0);
+							rect.X = Math.Max(row.ParentGroup.Bounds.X, 0);
 						}
 						rect.Width = renderContext.Data.Width - renderContext.ScrollbarOffsetX;
 						if (rightToLeft)
@@ -2415,7 +2409,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 						bool alt = altIndex == 0;
 						// A row counts as on screen if any part of it, including details, overlaps
 						// Data. VisibleIndex is its position among the rows actually painted.
-						if (rect.Y + rect.Height + GetRowDetailsHeight(row) > renderContext.Data.Top && rect.Y < visibleGridData)
+						if (rect.Y + rect.Height + GetRowDetailsHeight(row) > renderContext.Data.Top && rect.Y < dataBottom)
 						{
 							row.PaintBackground(g, rect, alt, alternatingRowColorBrush);
 							if (GridLines == GridLines.Both || GridLines == GridLines.Horizontal)
@@ -2435,8 +2429,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 								rectRowHeader.Width = RowHeadersWidth;
 								rectRowHeader.Height = rect.Height + GetRowDetailsHeight(row);
 								rectRowHeader.Y = rect.Y;
-								Rectangle resizeBounds = Rectangle.FromLTRB(rectRowHeader.Left, rectRowHeader.Bottom - 3, rectRowHeader.Right, rectRowHeader.Bottom + 6);
-								row.ResizeBounds = resizeBounds;
+								row.ResizeBounds = Rectangle.FromLTRB(rectRowHeader.Left, rectRowHeader.Bottom - 3, rectRowHeader.Right, rectRowHeader.Bottom + 6);
 								Renderer.PaintRowHeadersBackground(g, row, rectRowHeader);
 								Renderer.PaintRowHeader(g, row, rectRowHeader);
 								PaintRowHeaderText(g, row, rectRowHeader);
@@ -2495,7 +2488,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				}
 				int headerPos = 5;
 				int sortedFixedCount = 0;
-				int fixedWidth = 0;
+				int scrollingColumnsWidth = 0;
 
 				// Grouped columns are drawn as 100px-wide chips in the group box, 105px apart
 				// starting at x=5. Their Bounds are what HitTest matches there.
@@ -2532,8 +2525,8 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 							// first ends at 100 and gets empty Bounds. The next two are placed
 							// right after the fixed columns. Horizontal scrolling therefore jumps
 							// by whole columns.
-							fixedWidth += column.Width;
-							if (horizontalOffset < fixedWidth)
+							scrollingColumnsWidth += column.Width;
+							if (horizontalOffset < scrollingColumnsWidth)
 							{
 								pos = CalculateBoundsAndPaintColumn(g, pos, column);
 							}
@@ -2630,10 +2623,9 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 
 		protected virtual void PaintBackground(Graphics graphics, Rectangle clipBounds, Rectangle gridBounds)
 		{
-			using (SolidBrush brush = new SolidBrush(Color.FromArgb(alphaBackColor, backColor)))
+			using (SolidBrush brush = new SolidBrush(Color.FromArgb(alphaBackColor, backColorContent)))
 			{
-				Rectangle rectangle = gridBounds;
-				graphics.FillRectangle(brush, rectangle);
+				graphics.FillRectangle(brush, gridBounds);
 			}
 		}
 
@@ -2652,8 +2644,8 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				RenderContext rc = new RenderContext(renderContext);
 				rc.Inside = ClientRectangle;
 				Rectangle data = rc.Inside;
-				int w = 1;
-				data.Inflate(-w, -w);
+				int borderWidth = 1;
+				data.Inflate(-borderWidth, -borderWidth);
 				if (data.Height < 0)
 					data.Height = 0;
 				if (data.Width < 0)
@@ -3092,29 +3084,29 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			{
 				List<TreeListColumn> visCols = GetVisibleColumns();
 
-				string headerLine = string.Empty;
+				string line = string.Empty;
 				for (int i = 0; i < visCols.Count; i++)
 				{
-					headerLine += (string.IsNullOrEmpty(headerLine) ? string.Empty : ",") + "\"" + visCols[i].Text + "\"";
+					line += (string.IsNullOrEmpty(line) ? string.Empty : ",") + "\"" + visCols[i].Text + "\"";
 				}
 
-				sw.WriteLine(headerLine);
+				sw.WriteLine(line);
 				// A blank line follows the header line. Only top-level rows are written, one
 				// quoted field per visible column, in VisibleIndex order.
 				sw.WriteLine(string.Empty);
 
 				foreach (TreeListRow row in Rows)
 				{
-					headerLine = string.Empty;
+					line = string.Empty;
 
 					for (int i = 0; i < visCols.Count; i++)
 					{
 						// A row without a cell in a column gets an empty field there.
 						TreeListCell cell = row.Cells[visCols[i].Index];
-						headerLine += (string.IsNullOrEmpty(headerLine) ? string.Empty : ",") + "\"" + (cell == null ? null : cell.Value) + "\"";
+						line += (string.IsNullOrEmpty(line) ? string.Empty : ",") + "\"" + (cell == null ? null : cell.Value) + "\"";
 					}
 
-					sw.WriteLine(headerLine);
+					sw.WriteLine(line);
 				}
 			}
 		}
@@ -3397,20 +3389,20 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			GroupByColumns(groupingColumns);
 		}
 
-		private void RemoveGroupingColumn(TreeListColumn currentDragColumn)
+		private void RemoveGroupingColumn(TreeListColumn column)
 		{
 			if (groupingColumns == null) return;
 
-			if(groupingColumns.Contains(currentDragColumn))
+			if(groupingColumns.Contains(column))
 			{
-				groupingColumns.Remove(currentDragColumn);
-				currentDragColumn.GroupLevel = -1;
+				groupingColumns.Remove(column);
+				column.GroupLevel = -1;
 				// An empty list becomes null because the paint and hit-test paths use null to mean
 				// ungrouped.
 				if(groupingColumns.Count == 0)
 					groupingColumns = null;
 			}
-			currentDragColumn.Grouped = false;
+			column.Grouped = false;
 			GroupByColumns(groupingColumns);
 		}
 
@@ -3505,7 +3497,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 			if (renderer is MetroTreeListRenderer)
 			{
 				(renderer as MetroTreeListRenderer).ApplyColorScheme(colorScheme);
-				(((MetroTreeListRenderer)renderer).GetScrollBarRenderer() as ScrollBarExRendererMetro).ApplyColorScheme(colorScheme);
+				(renderer.GetScrollBarRenderer() as ScrollBarExRendererMetro).ApplyColorScheme(colorScheme);
 			}
 		}
 
@@ -3607,8 +3599,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		{
 			// The filter row has one instance, so only the column is resolved.
 			TreeListColumn column = Columns.GetColumnByXCoord(x);
-			int index = column != null ? column.Index : -1;
-			result.ColIndex = index;
+			result.ColIndex = column != null ? column.Index : -1;
 			result.Element = filterRow;
 		}
 
@@ -3627,8 +3618,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				{
 					result.RowIndex = row.SelectionIndex;
 					TreeListColumn column = Columns.GetColumnByXCoord(x);
-					int index = column != null ? column.Index : -1;
-					result.ColIndex = index;
+					result.ColIndex = column != null ? column.Index : -1;
 					result.Element = row;
 					result.ElementType = TreeListElementType.Row;
 					if (rowDetailsShown)
@@ -3823,8 +3813,7 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 		public bool IsLastVisibleRow(TreeListRow row)
 		{
 			if (visibleRows.Count == 0) return false;
-			TreeListRow lastRow = visibleRows[visibleRows.Count - 1];
-			return row == lastRow;
+			return row == visibleRows[visibleRows.Count - 1];
 		}
 		public void CancelEdit()
 		{
@@ -3903,9 +3892,9 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				errorProviderCells.Clear();
 				if (editor != null)
 				{
-					ITreeListEditor controller = editor as ITreeListEditor;
+					ITreeListEditor treeListEditor = editor as ITreeListEditor;
 					errorProviderCells.SetIconPadding(editor, -20);
-					CellCancelEventArgs args = new CellCancelEventArgs(controller.Cell, controller.Data);
+					CellCancelEventArgs args = new CellCancelEventArgs(treeListEditor.Cell, treeListEditor.Data);
 					OnBeforeCellValueChange(args);
 
 					if (!string.IsNullOrEmpty(args.Error))
@@ -3960,19 +3949,19 @@ Category("Events")] public event EventHandler<GroupEventArgs> GroupCollapsed;
 				Control c = columnFilterControl as Control;
 				if (columnFilterControl == null) return;
 				columnFilterControl.Initialize(this, column);
-				Rectangle colSizes = column.Bounds;
-				int xPosFilterControl = colSizes.Left - 1;
+				Rectangle columnBounds = column.Bounds;
+				int xPosFilterControl = columnBounds.Left - 1;
 				OnColumnFilterInitialized(new ColumnFilterEventArgs(columnFilterControl, column));
 				//if filtercontrol is too long compared to current datagrid width
 				if (c.Width > renderContext.Data.Width - xPosFilterControl)
 				{
 					//we should right align this filtercontrol to datagrid width.
-					xPosFilterControl = colSizes.Right - c.Width;
+					xPosFilterControl = columnBounds.Right - c.Width;
 				}
 
 				// Example: Data width 400, column left 300 and a 150px control. 150 is more than
 				// the 100 remaining, so the popup is right-aligned to the column's right edge.
-				filterHost.Bounds = Rectangle.FromLTRB(xPosFilterControl, colSizes.Bottom, xPosFilterControl + c.Width, colSizes.Bottom + c.Height);
+				filterHost.Bounds = Rectangle.FromLTRB(xPosFilterControl, columnBounds.Bottom, xPosFilterControl + c.Width, columnBounds.Bottom + c.Height);
 				filterHost.Font = Font;
 				filterHost.Filter = columnFilterControl;
 				filterHost.Visible = true;
