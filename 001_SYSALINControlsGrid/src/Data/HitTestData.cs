@@ -53,14 +53,14 @@ namespace SYSALIN.Controls.Grid.Data
 
         public override string ToString()
         {
-            string ret = Environment.NewLine;
-            string line1 = "ElementType: {0}" + ret +
-                           "Element: {1}" + ret +
-                           "RowIndex: {2}" + ret +
+            string newLine = Environment.NewLine;
+            string format = "ElementType: {0}" + newLine +
+                           "Element: {1}" + newLine +
+                           "RowIndex: {2}" + newLine +
                            "ColIndex: {3}";
 
             // This throws if Element is null.
-            return string.Format(line1, ElementType.ToString(), Element.ToString(), RowIndex, ColIndex);
+            return string.Format(format, ElementType.ToString(), Element.ToString(), RowIndex, ColIndex);
         }
 
 

@@ -449,17 +449,17 @@ namespace SYSALIN.Controls.Grid.Data
 		private List<FilterBase> GetFilters()
 		{
 			var result = new List<FilterBase>();
-			var _treeListView = this.TreeListView;
-			if(_treeListView != null)
+			var treeListView = this.TreeListView;
+			if(treeListView != null)
 			{
-				if(_treeListView.GlobalFilter != null && _treeListView.GlobalFilter.IsApplied && _treeListView.GlobalFilter.IsTraceMode)
+				if(treeListView.GlobalFilter != null && treeListView.GlobalFilter.IsApplied && treeListView.GlobalFilter.IsTraceMode)
 				{
-					result.Add(_treeListView.GlobalFilter);
+					result.Add(treeListView.GlobalFilter);
 				}
 
 				if(ParentColumn != null && ParentColumn.Filter != null && ParentColumn.Filter.IsApplied && ParentColumn.Filter.IsTraceMode)
 				{
-					result.Add((FilterBase)ParentColumn.Filter);
+					result.Add(ParentColumn.Filter);
 				}
 			}
 

@@ -30,7 +30,7 @@ namespace SYSALIN.Controls.Grid.Data
         /// This is a counter rather than a flag, so that several grouped columns can each mark the
         /// header as selected.
         /// </summary>
-        int isHeaderSelected = 0;
+        int headerSelectedCount = 0;
         string textNonDisplay = null;
         string formatString = "";
         StringAlignment alignHeaderHorizontal = StringAlignment.Near;
@@ -221,18 +221,18 @@ namespace SYSALIN.Controls.Grid.Data
         public bool IsHeaderSelected
         {
             // The header counts as selected while the count is above zero.
-            get { return isHeaderSelected > 0; }
+            get { return headerSelectedCount > 0; }
             set
             {
                 // Each true must be matched by a later false. The header stays selected while any
                 // true remains unmatched.
                 if (value)
                 {
-                    isHeaderSelected++;
+                    headerSelectedCount++;
                 }
                 else
                 {
-                    isHeaderSelected--;
+                    headerSelectedCount--;
                 }
             }
         }
@@ -616,12 +616,12 @@ namespace SYSALIN.Controls.Grid.Data
                 // 174..186. An attached view is required.
                 bounds = value;
                 bool rtl = (this.TreeListView.RightToLeft == RightToLeft.Yes);
-                int left = (!rtl) ? bounds.Right : bounds.Left;
-                int left2 = (!rtl) ? bounds.Left : bounds.Right;
-                resizeBounds = Rectangle.FromLTRB(left - 6,
-                    bounds.Top, left + 6, bounds.Bottom);
-                resizeBounds2 = Rectangle.FromLTRB(left2 - 6,
-                    bounds.Top, left2 + 6, bounds.Bottom);
+                int trailingEdge = (!rtl) ? bounds.Right : bounds.Left;
+                int leadingEdge = (!rtl) ? bounds.Left : bounds.Right;
+                resizeBounds = Rectangle.FromLTRB(trailingEdge - 6,
+                    bounds.Top, trailingEdge + 6, bounds.Bottom);
+                resizeBounds2 = Rectangle.FromLTRB(leadingEdge - 6,
+                    bounds.Top, leadingEdge + 6, bounds.Bottom);
             }
         }
 
@@ -873,8 +873,8 @@ namespace SYSALIN.Controls.Grid.Data
             {
                 // Centred offset example: bounds 100 wide with a 16 px image gives 50 - 8 = 42,
                 // drawn at Left + 43.
-                int width = (int)(bounds.Width / 2.0d - ColumnImage.Width / 2.0d);
-                int x = bounds.Left + width;
+                int offset = (int)(bounds.Width / 2.0d - ColumnImage.Width / 2.0d);
+                int x = bounds.Left + offset;
                 g.DrawImage(ColumnImage, x + 1, bounds.Top + 3,
                     ColumnImage.Width, ColumnImage.Height);
             }

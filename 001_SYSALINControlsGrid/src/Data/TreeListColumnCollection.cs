@@ -211,11 +211,11 @@ namespace SYSALIN.Controls.Grid.Data
         /// </summary>
         public void UpdateColumnCache()
         {          
-            int[] array = new int[Count];
+            int[] visibleIndices = new int[Count];
             int j;
             for (j = 0; j < Count; j++)
             {
-                array[j] = this[j].VisibleIndex;
+                visibleIndices[j] = this[j].VisibleIndex;
             }
             
             TreeListColumn[] columns = ToArray();
@@ -228,7 +228,7 @@ namespace SYSALIN.Controls.Grid.Data
                 this.sortedColumns[colIndex] = columns[colIndex];
             }
 
-            System.Array.Sort(array, this.sortedColumns);
+            System.Array.Sort(visibleIndices, this.sortedColumns);
             this.columns = ToArray();
             
             // Invalidate in case the treelistview is not null (delayed setting of treelist reference)

@@ -234,8 +234,7 @@ namespace SYSALIN.Controls.Grid.Data
                         properties.Find(column.DataPropertyName, false);
                     if (descriptor != null)
                     {
-                        object value = descriptor.GetValue(dataItem);
-                        cell.Value = value;
+                        cell.Value = descriptor.GetValue(dataItem);
                     }
                 }
                 row.Cells.Add(cell);

@@ -27,7 +27,7 @@ namespace SYSALIN.Controls.Grid.Data
         private Rectangle resizeBounds = Rectangle.Empty;
         private Rectangle detailsExpansionBounds = Rectangle.Empty;
         private string rowHeaderText;
-        private int isHeaderSelected;
+        private int headerSelectedCount;
         private TreeListGroup parentGroup;
         private bool childrenLazy;
         private TreeListRowDetails rowDetails;
@@ -92,8 +92,8 @@ namespace SYSALIN.Controls.Grid.Data
             // away, so the header stays selected until every true has been matched by a false. An
             // extra false can push the counter below zero, and then later trues are needed just to
             // get back to zero.
-            get { return isHeaderSelected > 0; }
-            set { if (value) isHeaderSelected++; else isHeaderSelected--; }   
+            get { return headerSelectedCount > 0; }
+            set { if (value) headerSelectedCount++; else headerSelectedCount--; }   
         }
 
         public TreeListGroup ParentGroup
