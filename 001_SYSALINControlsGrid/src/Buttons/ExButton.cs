@@ -25,7 +25,7 @@ namespace SYSALIN.Controls.Grid.Buttons
 		private State state = State.None;
 		private Image image;
 		private Point imageOffset = new Point( 4, 0 );
-		private ContentAlignment textAllign = ContentAlignment.MiddleCenter;
+		private ContentAlignment textAlign = ContentAlignment.MiddleCenter;
 		private ContentAlignment imageAlign = ContentAlignment.MiddleLeft;
 		private Size imageSize = new Size( 16, 16 );
 		private ButtonRendererBase renderer;
@@ -258,11 +258,11 @@ namespace SYSALIN.Controls.Grid.Buttons
 		{
 			get
 			{
-				return textAllign;
+				return textAlign;
 			}
 			set
 			{
-				textAllign = value;
+				textAlign = value;
 				Invalidate();
 			}
 		}
@@ -492,7 +492,7 @@ namespace SYSALIN.Controls.Grid.Buttons
 			BackColor = Color.Transparent;
 			LicenseCheck.Check();
 
-			tmEnter.Tick += new EventHandler( MousEnter_Tick );
+			tmEnter.Tick += new EventHandler( MouseEnter_Tick );
 			tmEnter.Interval = 15;
 			tmLeave.Tick += new EventHandler( MouseLeave_Tick );
 			tmLeave.Interval = 15;
@@ -899,7 +899,7 @@ namespace SYSALIN.Controls.Grid.Buttons
 
 		#region TimerEvent
 
-		private void MousEnter_Tick( object sender, EventArgs e )
+		private void MouseEnter_Tick( object sender, EventArgs e )
 		{
 			// Clamped to exactly 1, and the timer stops, so the value never overshoots.
 			if ( alphaHover + offsetAlpha >= 1 )

@@ -100,8 +100,7 @@ namespace SYSALIN.Controls.Grid.Cells
         private void ToggleValue()
         {
             // The cast throws if Value is not a bool, for example null or DBNull.
-            bool boolValue = (bool)this.Value;
-            this.Value = !boolValue;
+            this.Value = !(bool)this.Value;
             this.TreeListView.Invalidate();
         }
 

@@ -50,10 +50,10 @@ namespace SYSALIN.Controls.Grid.Cells
                 link.BoundsImage = Rectangle.Empty;
                 if (link.Image != null)
                 {
-                    Rectangle image = new Rectangle(x + link.ImageOffset.X, bounds.Top + (bounds.Height - link.ImageSize.Height) / 2 + link.ImageOffset.Y, link.ImageSize.Width, link.ImageSize.Height);
+                    Rectangle imageBounds = new Rectangle(x + link.ImageOffset.X, bounds.Top + (bounds.Height - link.ImageSize.Height) / 2 + link.ImageOffset.Y, link.ImageSize.Width, link.ImageSize.Height);
                     // An image that does not fit into the cell is left out.
-                    if (image.Right <= bounds.Right)
-                        link.BoundsImage = image;
+                    if (imageBounds.Right <= bounds.Right)
+                        link.BoundsImage = imageBounds;
                     x += LinkImageWidth(link);
                 }
 

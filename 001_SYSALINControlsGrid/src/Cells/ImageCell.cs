@@ -102,7 +102,7 @@ namespace SYSALIN.Controls.Grid.Cells
                 // Scales the image to the row height while keeping its aspect ratio. For example,
                 // a 32×16 image in a 24-pixel row gives a ratio of 1.5, so it is drawn at 48×24,
                 // capped at the cell width.
-                double ratio = (double)bounds.Height / (double)orgImHeight;
+                double ratio = (double)bounds.Height / orgImHeight;
                 int newImWidth = (int)(orgImWidth * ratio);
                 int newImHeight = bounds.Height;
 
@@ -112,7 +112,7 @@ namespace SYSALIN.Controls.Grid.Cells
 
                 if (ParentColumn.AlignCellHorizontal == StringAlignment.Center)
                 {                    
-                    imageHorOffset = imageHorOffset + (int)((double)bounds.Width / 2.0 - (double)newImWidth / 2.0);
+                    imageHorOffset = imageHorOffset + (int)(bounds.Width / 2.0 - newImWidth / 2.0);
                 }
                 else if (ParentColumn.AlignCellHorizontal == StringAlignment.Far)
                 {
@@ -135,7 +135,7 @@ namespace SYSALIN.Controls.Grid.Cells
 
                 if (ParentColumn.AlignCellHorizontal == StringAlignment.Center)
                 {
-                    imageHorOffset = imageHorOffset + (int)((double)bounds.Width / 2.0 - (double)orgImWidth / 2.0);
+                    imageHorOffset = imageHorOffset + (int)(bounds.Width / 2.0 - orgImWidth / 2.0);
                 }
                 else if (ParentColumn.AlignCellHorizontal == StringAlignment.Far)
                 {

@@ -35,7 +35,7 @@ namespace SYSALIN.Controls.Grid.Checkbox
             /// </summary>
             private int offSetBox = 3;
             private Size textSize = Size.Empty;
-            private Point textPositon = Point.Empty;
+            private Point textPosition = Point.Empty;
             /// <summary>
             /// The field defaults match the Vista style, so the images and Style agree before any
             /// setter runs.
@@ -632,8 +632,8 @@ namespace SYSALIN.Controls.Grid.Checkbox
                     // puts the extra pixel below.
                     boxBounds.Y = Bounds.Height / 2 - boxBounds.Height / 2;
 
-                    textPositon.X = boxBounds.Right + offSetBox;
-                    textPositon.Y = Bounds.Height / 2 - textSize.Height / 2;
+                    textPosition.X = boxBounds.Right + offSetBox;
+                    textPosition.Y = Bounds.Height / 2 - textSize.Height / 2;
                 }
                 else if (CheckBoxPosition == CheckBoxPosition.Right)
                 {
@@ -642,26 +642,26 @@ namespace SYSALIN.Controls.Grid.Checkbox
 
                     // Text is placed to the left of the box, so if the text is wider than the
                     // space left, X goes negative and the text is clipped at the left edge.
-                    textPositon.X = boxBounds.Left - offSetBox - textSize.Width;
-                    textPositon.Y = Bounds.Height / 2 - textSize.Height / 2;
+                    textPosition.X = boxBounds.Left - offSetBox - textSize.Width;
+                    textPosition.Y = Bounds.Height / 2 - textSize.Height / 2;
                 }
                 else if (CheckBoxPosition == CheckBoxPosition.Top)
                 {
                     boxBounds.X = Bounds.Width / 2 - boxBounds.Width / 2;
                     boxBounds.Y = offSetBox;
 
-                    textPositon.X = Bounds.Width / 2 - textSize.Width / 2;
-                    textPositon.Y = boxBounds.Bottom + offSetBox;
+                    textPosition.X = Bounds.Width / 2 - textSize.Width / 2;
+                    textPosition.Y = boxBounds.Bottom + offSetBox;
                 }
                 else if (CheckBoxPosition == CheckBoxPosition.Bottom)
                 {
-                    textPositon.X = Bounds.Width / 2 - textSize.Width / 2;
-                    textPositon.Y = offSetBox;
+                    textPosition.X = Bounds.Width / 2 - textSize.Width / 2;
+                    textPosition.Y = offSetBox;
 
                     boxBounds.X = Bounds.Width / 2 - boxBounds.Width / 2;
                     // Text comes first in Bottom mode, so the box Y depends on the text position
                     // already set above.
-                    boxBounds.Y = offSetBox + textPositon.Y + textSize.Height;
+                    boxBounds.Y = offSetBox + textPosition.Y + textSize.Height;
                     
                 }
             }
@@ -748,11 +748,11 @@ namespace SYSALIN.Controls.Grid.Checkbox
             {
                 // The brush is disposed after each draw. Disabled text always uses the system
                 // grey, not ForeColor.
-                using (SolidBrush txt = new SolidBrush(Enabled ? ForeColor : SystemColors.GrayText))
+                using (SolidBrush textBrush = new SolidBrush(Enabled ? ForeColor : SystemColors.GrayText))
                 {
                     // Drawn with GDI+ DrawString, though the size was measured with GDI
                     // TextRenderer, so the measured and drawn widths can differ slightly.
-                    g.DrawString(Text, Font, txt, textPositon.X, textPositon.Y); 
+                    g.DrawString(Text, Font, textBrush, textPosition.X, textPosition.Y); 
                 }
             }
 

@@ -20,7 +20,7 @@ namespace SYSALIN.Controls.Grid.Columns
         Padding paddingText = new Padding(2, 2, 2, 2);
         Padding paddingButton = new Padding(2, 2, 2, 2);
         Point imageOffset = new Point(4, 0);
-        ContentAlignment textAllign = ContentAlignment.MiddleCenter;
+        ContentAlignment textAlign = ContentAlignment.MiddleCenter;
         ContentAlignment imageAlign = ContentAlignment.MiddleLeft;
         EnRenderType renderType;
         MetroScheme metroColorScheme;
@@ -51,8 +51,8 @@ namespace SYSALIN.Controls.Grid.Columns
         [DefaultValue(typeof(ContentAlignment), "MiddleCenter")]
         public ContentAlignment TextAlign
         {
-            get { return textAllign; }
-            set { textAllign = value; }
+            get { return textAlign; }
+            set { textAlign = value; }
         }
 
         [Description("The alignment of the image")]
