@@ -49,22 +49,22 @@ namespace SYSALIN.Controls.Grid.Columns
             // draw with the same instance.
             treeListColumnView.Renderer = treeListView.Renderer;
 
-            TreeListRow trClone;
+            TreeListRow trColumn;
             string strRowData;
             // Rows are added on every call; the existing rows are not cleared, so calling it twice
             // lists each column twice.
             foreach (TreeListColumn col in treeListView.Columns.SortedColumns)
             {
-                trClone = new TreeListRow(treeListColumnView);
-                trClone.Cells.Add(new BoolImageCell(col.Visible));
+                trColumn = new TreeListRow(treeListColumnView);
+                trColumn.Cells.Add(new BoolImageCell(col.Visible));
                 // Columns with no header text fall back to TextNonDisplay, so untitled columns
                 // still get a readable name.
                 strRowData = string.IsNullOrEmpty(col.Text) ? col.TextNonDisplay : col.Text;
-                trClone.Cells.Add(new TreeListCell(strRowData));
-                treeListColumnView.Rows.Add(trClone);
+                trColumn.Cells.Add(new TreeListCell(strRowData));
+                treeListColumnView.Rows.Add(trColumn);
                 // The Tag keeps the original column so the choice can be applied back to it.
                 // Visible here is only the starting value; GetColumnInfos overwrites it.
-                trClone.Tag = new ColumnInfo { Column = col, Visible = col.Visible };
+                trColumn.Tag = new ColumnInfo { Column = col, Visible = col.Visible };
             }
             // Rows are sorted by the name column, so the list order can differ from the grid's
             // column order.

@@ -199,8 +199,8 @@ namespace SYSALIN.Controls.Grid.DropDown
             if (parent == null)
                 return;
             //synch dropdown and parent
-            parent.WindowMove += new EventHandler(parent_ParentWndMove);
-            parent.WindowMinimize += new EventHandler(parent_ParentWndMinimizing);
+            parent.WindowMove += new EventHandler(parent_WindowMove);
+            parent.WindowMinimize += new EventHandler(parent_WindowMinimize);
         }
 
         /// <summary>
@@ -227,12 +227,12 @@ namespace SYSALIN.Controls.Grid.DropDown
                 return ddForm.Visible;
         }
 
-        private void parent_ParentWndMinimizing(object sender, EventArgs e)
+        private void parent_WindowMinimize(object sender, EventArgs e)
         {
             HideDropDown();
         }
 
-        private void parent_ParentWndMove(object sender, EventArgs e)
+        private void parent_WindowMove(object sender, EventArgs e)
         {
             HideDropDown();
         }
@@ -249,8 +249,8 @@ namespace SYSALIN.Controls.Grid.DropDown
                 return;
             // Positions the form in screen coordinates just below this control, using the parent's
             // client origin plus this control's bounds.
-            Rectangle thisClientRect = this.Parent.RectangleToScreen(this.Parent.ClientRectangle);
-            ddForm.Location = new Point(thisClientRect.Left + this.Bounds.Left, thisClientRect.Top + this.Bounds.Bottom);
+            Rectangle parentScreenRect = this.Parent.RectangleToScreen(this.Parent.ClientRectangle);
+            ddForm.Location = new Point(parentScreenRect.Left + this.Bounds.Left, parentScreenRect.Top + this.Bounds.Bottom);
             ddForm.Width = DropDownWidth;
             // Setting 0 first makes the later height assignment always a real change, so the form
             // updates.

@@ -58,8 +58,7 @@ namespace SYSALIN.Controls.Grid.Editor
             EditorHost host = controller.Host;
             // Centres the picker vertically on the text line. Example: host 30, text 14 gives
             // divert 8, so top 4 and bottom 22.
-            double divertBy = host.Bounds.Height / 2.0 - controller.TreeListView.TextHeight / 2.0;
-            int divert = (int)divertBy;
+            int divert = (int)(host.Bounds.Height / 2.0 - controller.TreeListView.TextHeight / 2.0);
             Bounds = Rectangle.FromLTRB(2, divert - 4, host.Bounds.Width, host.Bounds.Height - divert);
         }
 

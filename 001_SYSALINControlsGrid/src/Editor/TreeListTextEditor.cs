@@ -91,7 +91,7 @@ namespace SYSALIN.Controls.Grid.Editor
 
             // In a right-to-left list the editor is laid out by CalculateBoundsRightAlign instead
             // of the left-aligned calculation.
-            var activeTextAligned = controller.TreeListView.RightToLeft == RightToLeft.Yes;
+            var rightToLeft = controller.TreeListView.RightToLeft == RightToLeft.Yes;
 
             // we need to calculate the difference
             // between the cell ydim and the tb ydim
@@ -127,7 +127,7 @@ namespace SYSALIN.Controls.Grid.Editor
                 Height = host.Bounds.Height;
             }
 
-            if (!activeTextAligned)
+            if (!rightToLeft)
             {
                 // OHNE FormatRightToLeft
                 CalculateBoundsLeftAlign(controller, cell, column, host, deltaH, wordWrap);
@@ -181,9 +181,7 @@ namespace SYSALIN.Controls.Grid.Editor
                         // take care of imagelist
                         if (cell.CellImage != null)
                         {
-                            var host1 = controller.Host;
-                            var width = host1.Width - (controller.Cell.CellImage.Width + 4);
-                            host1.Width = width;
+                            controller.Host.Width -= (controller.Cell.CellImage.Width + 4);
                         }
 
                         break;
@@ -251,16 +249,12 @@ namespace SYSALIN.Controls.Grid.Editor
                         if (cell.CellImage != null)
                         {
                             x0 += controller.Cell.CellImage.Width + 2;
-                            var host1 = controller.Host;
-                            var left = host1.Left + (controller.Cell.CellImage.Width + 2);
-                            host1.Left = left;
+                            controller.Host.Left += (controller.Cell.CellImage.Width + 2);
                         }
 
-                        var host2 = controller.Host;
-                        var width = host2.Width - x0;
                         // x0 holds every offset added above, so subtracting it keeps the host from
                         // reaching past the cell.
-                        host2.Width = width;
+                        controller.Host.Width -= x0;
 
                         break;
                     }
