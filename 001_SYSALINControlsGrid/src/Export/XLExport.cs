@@ -59,10 +59,10 @@ namespace SYSALIN.Controls.Grid.Export
             public int FromRowIndex;
             public int ToRowIndex;
 
-            public RowRange(int fromIndex, int ToIndex)
+            public RowRange(int fromIndex, int toIndex)
             {
                 FromRowIndex = fromIndex;
-                ToRowIndex = ToIndex;
+                ToRowIndex = toIndex;
             }
         }
         #endregion
@@ -212,8 +212,8 @@ namespace SYSALIN.Controls.Grid.Export
 
             cell.CellStyle = boldStyle;
 
-            int vizibleChildsCounter = 0;
-            GetVisibleChildCount(group.Rows, ref vizibleChildsCounter);
+            int visibleChildCount = 0;
+            GetVisibleChildCount(group.Rows, ref visibleChildCount);
             int firstRowIndex = indexRow;
             if(group.Children.Count > 0)
             {
@@ -226,7 +226,7 @@ namespace SYSALIN.Controls.Grid.Export
             // group's own visible rows, which follow the rows of its child groups. For example,
             // with the caption at row 2, no child groups and 3 visible rows, rows 3 to 5 are
             // outlined. With no rows at all the range ends before it starts.
-            groupRowRangeList.Add(new RowRange(firstRowIndex, indexRow + vizibleChildsCounter - 1));
+            groupRowRangeList.Add(new RowRange(firstRowIndex, indexRow + visibleChildCount - 1));
             foreach (TreeListRow row in group.Rows)
             {
                 if (row.Visible)
@@ -268,9 +268,7 @@ namespace SYSALIN.Controls.Grid.Export
                     object cellValue = row.GetCell(column.Index).Value;
                     // Values are always written as text, so numbers and dates arrive in Excel as
                     // strings.
-                    string val = cellValue == null ? string.Empty : cellValue.ToString();
-
-                    cell.SetCellValue(val);
+                    cell.SetCellValue(cellValue == null ? string.Empty : cellValue.ToString());
                     cell.CellStyle = normalStyle;
                 }
             }

@@ -267,8 +267,8 @@ namespace SYSALIN.Controls.Grid.Filter
             timer.Interval = 250;
             timer.Enabled = false;
 
-            textBox.GotFocus += FilterTextBox_GotFocus;
-            textBox.LostFocus += FilterTextBox_LostFocus;
+            textBox.GotFocus += textBox_GotFocus;
+            textBox.LostFocus += textBox_LostFocus;
             textBox.TextChanged += textBox_TextChanged;
             textBox.KeyUp += textBox_KeyUp;
 
@@ -383,7 +383,7 @@ namespace SYSALIN.Controls.Grid.Filter
             }
         }
 
-        private void FilterTextBox_LostFocus( object sender, EventArgs e )
+        private void textBox_LostFocus( object sender, EventArgs e )
         {
             UpdateText( EmptyText );
             // The event is skipped while the mouse is over the button, so clicking the button does
@@ -392,7 +392,7 @@ namespace SYSALIN.Controls.Grid.Filter
                 SearchLostFocus( this, EventArgs.Empty );
         }
 
-        private void FilterTextBox_GotFocus( object sender, EventArgs e )
+        private void textBox_GotFocus( object sender, EventArgs e )
         {
             UpdateText( "" );
             if (SearchGotFocus != null)

@@ -66,14 +66,14 @@ namespace SYSALIN.Controls.Grid.Filter
         public virtual void Render( Graphics g, string text, Font cellFont, StringFormat sf, RectangleF cellRect, string filterValue )
         {
             // Only the first occurrence is highlighted, compared using ComparisonMethod.
-            int logIndex = text.IndexOf( filterValue, ComparisonMethod );
+            int matchIndex = text.IndexOf( filterValue, ComparisonMethod );
 
             // draw overlays
-            if (logIndex > -1)
+            if (matchIndex > -1)
             {
                 // The range is measured in the same font, bounds and format as the cell text so
                 // the marker lines up with the drawn glyphs.
-                var ranges = new CharacterRange[] { new CharacterRange( logIndex, filterValue.Length ) };
+                var ranges = new CharacterRange[] { new CharacterRange( matchIndex, filterValue.Length ) };
 
                 sf.SetMeasurableCharacterRanges( ranges );
 

@@ -108,9 +108,9 @@ namespace SYSALIN.Controls.Grid.Input
             List<TreeListRow> rows = TreeElementUtil.GetDisplayedRows(treeListView);
             TreeListCell fromCell = from as TreeListCell;
             TreeListCell toCell = to as TreeListCell;
-            int a = rows.IndexOf(fromCell != null ? fromCell.ParentRow : from as TreeListRow);
-            int b = rows.IndexOf(toCell != null ? toCell.ParentRow : to as TreeListRow);
-            if (a < 0 || b < 0 || (fromCell == null) != (toCell == null))
+            int fromIndex = rows.IndexOf(fromCell != null ? fromCell.ParentRow : from as TreeListRow);
+            int toIndex = rows.IndexOf(toCell != null ? toCell.ParentRow : to as TreeListRow);
+            if (fromIndex < 0 || toIndex < 0 || (fromCell == null) != (toCell == null))
             {
                 SelectionUtil.ApplySingleSelect(treeListView, to);
                 return;
@@ -120,7 +120,7 @@ namespace SYSALIN.Controls.Grid.Input
             SelectionUtil.Change(treeListView, to, () =>
             {
                 treeListView.SelectedElements.ClearAndRemoveSelection();
-                for (int i = Math.Min(a, b); i <= Math.Max(a, b); i++)
+                for (int i = Math.Min(fromIndex, toIndex); i <= Math.Max(fromIndex, toIndex); i++)
                 {
                     if (toCell == null)
                         rows[i].IsSelected = true;
