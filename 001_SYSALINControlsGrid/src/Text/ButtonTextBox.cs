@@ -252,10 +252,9 @@ namespace SYSALIN.Controls.Grid.Text
       button.ImageSize = buttonDescriptor.ImageSize;
       button.ImageAlign = ContentAlignment.MiddleCenter;
       this.panButtons.Controls.Add(button);
-      Panel p = panButtons;
       // The panel grows by the button width plus a two-pixel gap. For example, two default 23-wide
       // buttons widen it by 50 pixels.
-      p.Width += button.Width + 2;
+      this.panButtons.Width += button.Width + 2;
       // Buttons are placed left to right by count, which assumes every button has the width of the
       // one being added; buttons of mixed widths would overlap or leave gaps.
       button.Left = this.buttonCount * (button.Width + 2);

@@ -126,14 +126,14 @@ namespace SYSALIN.Controls.Grid.Touch
       GestureInfo gestureInfo = new GestureInfo();
       gestureInfo.Begin = (gi.dwFlags & (int)GestureFlags.GF_BEGIN) != 0;
       gestureInfo.End = (gi.dwFlags & (int)GestureFlags.GF_END) != 0;
-      gestureInfo.Location = new Point((int)gi.ptsLocation.x, (int)gi.ptsLocation.y);
-      gestureInfo.GestureType = (GestureType)(int)gi.dwID;
+      gestureInfo.Location = new Point(gi.ptsLocation.x, gi.ptsLocation.y);
+      gestureInfo.GestureType = (GestureType)gi.dwID;
       gestureInfo.Inertia = (gi.dwFlags & (int)GestureFlags.GF_INERTIA) != 0;
       gestureInfo.ullArguments = gi.ullArguments;
 
       GestureEventArgs e = new GestureEventArgs(gestureInfo);
 
-      int lowDigit;
+      int lowDword;
 
       switch (gi.dwID)
       {
@@ -143,7 +143,7 @@ namespace SYSALIN.Controls.Grid.Touch
           // For example, going from 200 to 250 gives 1.25; a begin message or a stored value of 0
           // gives 1.0, which also avoids dividing by zero.
           double zoomdist = this.currentGestureArguments;
-          gestureInfo.ZoomFactor = gestureInfo.Begin || zoomdist == 0 ? 1.0 : ((double)gi.ullArguments / zoomdist);
+          gestureInfo.ZoomFactor = gestureInfo.Begin || zoomdist == 0 ? 1.0 : (gi.ullArguments / zoomdist);
           break;
 
         case (int)GestureType.Pan:
@@ -153,10 +153,9 @@ namespace SYSALIN.Controls.Grid.Touch
           break;
 
         case (int)GestureType.Rotate:
-          lowDigit = WinAPI.LODWORD((long)gi.ullArguments);
+          lowDword = WinAPI.LODWORD((long)gi.ullArguments);
           // Only the low 32 bits carry the angle; the sign is flipped before it is stored.
-          double angle = (double)(-WinAPI.GID_ROTATE_ANGLE_FROM_ARGUMENT((ulong)lowDigit));
-          gestureInfo.RotationAngle = angle;
+          gestureInfo.RotationAngle = -WinAPI.GID_ROTATE_ANGLE_FROM_ARGUMENT((ulong)lowDword);
           break;
 
         case (int)GestureType.TwoFingerTap:
@@ -165,7 +164,7 @@ namespace SYSALIN.Controls.Grid.Touch
         case (int)GestureType.PressAndTap:
           // On a begin message the delta comes from this message's argument; after that it is
           // taken from the argument saved when the gesture began.
-          gestureInfo.Delta = gestureInfo.Begin ? new Point((int)WinAPI.LOWORD((int)gi.ullArguments), (int)WinAPI.HIWORD((int)gi.ullArguments)) : new Point((int)WinAPI.LOWORD((int)this.beginGestureArguments), (int)WinAPI.HIWORD((int)this.beginGestureArguments));
+          gestureInfo.Delta = gestureInfo.Begin ? new Point(WinAPI.LOWORD((int)gi.ullArguments), WinAPI.HIWORD((int)gi.ullArguments)) : new Point(WinAPI.LOWORD((int)this.beginGestureArguments), WinAPI.HIWORD((int)this.beginGestureArguments));
           break;
       }
 
